@@ -1,0 +1,186 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace QuavoLix.Classes
+{
+	#region Custom Collection Classes
+
+	/// <summary>
+	/// One mail recipient; RecipientType is To unless a constructor sets it.
+	/// </summary>
+	public class Recipient
+	{
+		public string Address = null;
+		public string DisplayName = null;
+		public MapiMailMessage.RecipientType RecipientType = MapiMailMessage.RecipientType.To;
+
+		public Recipient( string address )
+		{
+			Address = address;
+		}
+
+		public Recipient( string address, string displayName )
+		{
+			Address = address;
+			DisplayName = displayName;
+		}
+
+		public Recipient( string address, MapiMailMessage.RecipientType recipientType )
+		{
+			Address = address;
+			RecipientType = recipientType;
+		}
+
+		public Recipient( string address, string displayName, MapiMailMessage.RecipientType recipientType )
+		{
+			Address = address;
+			DisplayName = displayName;
+			RecipientType = recipientType;
+		}
+
+		internal MapiMailMessage.MAPIHelperInterop.MapiRecipDesc GetInteropRepresentation()
+		{
+			MapiMailMessage.MAPIHelperInterop.MapiRecipDesc interop = new MapiMailMessage.MAPIHelperInterop.MapiRecipDesc();
+			if ( this.DisplayName == null )
+			{
+				// No display name supplied, so let MAPI look it up
+				interop.Name = this.Address;
+			}
+			else
+			{
+				// Display name supplied, so NEED to supply address as previous
+				//  entry MIGHT have been someone else with same display name
+				interop.Name = this.DisplayName;
+				interop.Address = this.Address;
+			}
+			// The enum's numeric value is handed to MAPI unchanged as the recipient class.
+			interop.RecipientClass = ( int ) this.RecipientType;
+			return interop;
+		}
+
+
+	}
+
+	public class RecipientCollection : System.Collections.CollectionBase
+	{
+
+		public void Add( Recipient value )
+		{
+			this.List.Add( value );
+		}
+
+		public void Add( string address )
+		{
+			this.Add( new Recipient( address ) );
+		}
+
+		public void Add( string address, string displayName )
+		{
+			this.Add( new Recipient( address, displayName ) );
+		}
+
+		public void Add( string address, MapiMailMessage.RecipientType recipientType )
+		{
+			this.Add( new Recipient( address, recipientType ) );
+		}
+
+		public void Add( string address, string displayName, MapiMailMessage.RecipientType recipientType )
+		{
+			this.Add( new Recipient( address, displayName, recipientType ) );
+		}
+
+		public Recipient this[int index]
+		{
+			get
+			{
+				return ( Recipient ) List[index];
+			}
+		}
+
+		internal InteropRecipientCollection GetInteropRepresentation()
+		{
+			return new InteropRecipientCollection( this );
+		}
+
+		/// <summary>
+		/// Owns one unmanaged block of Count MapiRecipDesc entries stored back to back. Being a
+		/// struct, copies share the handle, so only one copy may be disposed.
+		/// </summary>
+		internal struct InteropRecipientCollection : IDisposable
+		{
+			private IntPtr _handle;
+			private int _count;
+
+			public InteropRecipientCollection( RecipientCollection outer )
+			{
+				_count = outer.Count;
+				// With no recipients nothing is allocated, Handle is IntPtr.Zero and Dispose does
+				// nothing.
+				if ( _count == 0 )
+					_handle = IntPtr.Zero;
+				else
+				{
+					// Allocate the collective memory
+					int increment = Marshal.SizeOf( typeof( MapiMailMessage.MAPIHelperInterop.MapiRecipDesc ) );
+					// Block size is count times struct size, e.g. 3 recipients take 3 × increment
+					// bytes.
+					this._handle = Marshal.AllocHGlobal( _count * increment );
+
+					// Store each sub-structure, aggregating the disposable sub-items
+					int ptr = ( int ) this._handle;
+					MapiMailMessage.MAPIHelperInterop.MapiRecipDesc interop;
+					foreach ( Recipient mailAddress in outer )
+					{
+						// The outer is an (managed) structure that points to an (unmanaged) 
+						//  copy of the recipients, so to affect changes we (unfortunately) MUST copy
+						//  from managed memory to unmanaged memory, which means reallocating the 
+						//  entire memory block to contain both.
+						interop = mailAddress.GetInteropRepresentation();
+						// fDeleteOld is false because the block is freshly allocated and holds
+						// nothing to free yet.
+						Marshal.StructureToPtr( interop, ( IntPtr ) ptr, false );
+						ptr += increment;
+					}
+
+				}
+			}
+
+			public IntPtr Handle
+			{
+				get
+				{
+					return _handle;
+				}
+			}
+
+			public void Dispose()
+			{
+				if ( _handle != IntPtr.Zero )
+				{
+					// Destroy each structure
+					Type t = typeof( MapiMailMessage.MAPIHelperInterop.MapiRecipDesc );
+					int increment = Marshal.SizeOf( t );
+					int ptr = ( int ) _handle;
+					for ( int i = 0; i < _count; i++ )
+					{
+						// Frees the strings StructureToPtr allocated for each entry before the
+						// block itself is released.
+						Marshal.DestroyStructure( ( IntPtr ) ptr, t );
+						ptr += increment;
+					}
+
+					// De-Allocate the collective memory
+					Marshal.FreeHGlobal( _handle );
+
+					// There is NO finalizer, it will always be called by outer
+
+					_handle = IntPtr.Zero;
+					// The reset makes a second Dispose on this same instance a no-op.
+					_count = 0;
+				}
+			}
+		}
+	}
+
+	#endregion
+}
