@@ -170,9 +170,9 @@ namespace QuavoLix.ContextMenu
 
 					string progid = Convert.ToString(hKCR_ext.GetValue(""));
 
-					// The default value is cleared only when it still names "QuavoLix", so an
+					// The default value is cleared only when it still names "QuavoLix" + ext, so an
 					// association taken over by another program is kept.
-					if (progid.Equals("QuavoLix", StringComparison.InvariantCultureIgnoreCase))
+					if (progid.Equals("QuavoLix" + ext, StringComparison.InvariantCultureIgnoreCase))
 						hKCR_ext.SetValue("", "");
 				}
 			}

@@ -1,0 +1,11 @@
+#!/usr/bin/env bash
+# Builds everything into bin/ (tests into tests/bin/) and runs all tests under Mono and Xvfb.
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build QuavoLix.sln -nologo -v q
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/QuavoLix.Tests.dll \
+	-parallel none -noshadow -xml tests/bin/results.xml || status=$?
+sed -n 's/.*<assembly [^>]*passed="\([0-9]*\)" failed="\([0-9]*\)" skipped="\([0-9]*\)".*/Tests: \1 passed, \2 failed, \3 skipped/p' tests/bin/results.xml
+exit ${status:-0}
