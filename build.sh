@@ -3,6 +3,11 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+mkdir -p bin tests/bin
+for lib in user32 shell32 ole32 Gdi32; do
+	gcc -shared -fPIC -o bin/lib$lib.so stubs/WinShell/winshell.c
+	cp bin/lib$lib.so tests/bin/
+done
 dotnet build QuavoLix.sln -nologo -v q
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/QuavoLix.Tests.dll \

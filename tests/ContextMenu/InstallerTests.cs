@@ -8,6 +8,15 @@ namespace QuavoLix.Tests.ContextMenu
 	[Collection("Registry")]
 	public class InstallerTests
 	{
+		public InstallerTests()
+		{
+			foreach (string ext in new[] { ".qlxa", ".qlxb", ".qlxc" })
+			{
+				Registry.ClassesRoot.DeleteSubKeyTree(ext, false);
+				Registry.ClassesRoot.DeleteSubKeyTree("QuavoLix" + ext, false);
+			}
+		}
+
 		static string Default(string key)
 		{
 			using (RegistryKey k = Registry.ClassesRoot.OpenSubKey(key))
