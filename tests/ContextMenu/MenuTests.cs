@@ -14,9 +14,24 @@ namespace QuavoLix.Tests.ContextMenu
 	/// The handler driven as Explorer drives it: Initialize with a CF_HDROP data object,
 	/// QueryContextMenu, InvokeCommand.
 	/// </summary>
-	public class MenuTests
+	public class MenuTests : IDisposable
 	{
 		readonly string _Dir = Path.Combine(Path.GetTempPath(), "qlx menu");
+		// The handler starts QuavoLix.exe beside it; it is moved away meanwhile, so the tests check
+		// the command line that the handler logs and no window opens.
+		readonly string _QuavoLix = Path.Combine(Path.GetDirectoryName(typeof(ContextMenuHandler).Assembly.Location), "QuavoLix.exe");
+
+		public MenuTests()
+		{
+			if (File.Exists(_QuavoLix))
+				File.Move(_QuavoLix, _QuavoLix + ".away");
+		}
+
+		public void Dispose()
+		{
+			if (File.Exists(_QuavoLix + ".away"))
+				File.Move(_QuavoLix + ".away", _QuavoLix);
+		}
 
 		IContextMenu Menu(ContextMenuFlag flags, out int count, params string[] names)
 		{

@@ -2,10 +2,7 @@
 
 using System;
 using System.Drawing;
-using Xceed.Compression;
-using Xceed.GZip;
 using QuavoLix.Properties;
-using Xceed.FileSystem;
 
 #endregion
 

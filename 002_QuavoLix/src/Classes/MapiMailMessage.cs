@@ -127,7 +127,7 @@ namespace QuavoLix.Classes
 					this._handle = Marshal.AllocHGlobal( _count * increment );
 
 					// Store each sub-structure, aggregating the disposable sub-items
-					int ptr = ( int ) this._handle;
+					IntPtr ptr = this._handle;
 					MapiMailMessage.MAPIHelperInterop.MapiRecipDesc interop;
 					foreach ( Recipient mailAddress in outer )
 					{
@@ -138,8 +138,8 @@ namespace QuavoLix.Classes
 						interop = mailAddress.GetInteropRepresentation();
 						// fDeleteOld is false because the block is freshly allocated and holds
 						// nothing to free yet.
-						Marshal.StructureToPtr( interop, ( IntPtr ) ptr, false );
-						ptr += increment;
+						Marshal.StructureToPtr( interop, ptr, false );
+						ptr = IntPtr.Add( ptr, increment );
 					}
 
 				}
@@ -160,13 +160,13 @@ namespace QuavoLix.Classes
 					// Destroy each structure
 					Type t = typeof( MapiMailMessage.MAPIHelperInterop.MapiRecipDesc );
 					int increment = Marshal.SizeOf( t );
-					int ptr = ( int ) _handle;
+					IntPtr ptr = _handle;
 					for ( int i = 0; i < _count; i++ )
 					{
 						// Frees the strings StructureToPtr allocated for each entry before the
 						// block itself is released.
-						Marshal.DestroyStructure( ( IntPtr ) ptr, t );
-						ptr += increment;
+						Marshal.DestroyStructure( ptr, t );
+						ptr = IntPtr.Add( ptr, increment );
 					}
 
 					// De-Allocate the collective memory
@@ -183,4 +183,37 @@ namespace QuavoLix.Classes
 	}
 
 	#endregion
+
+	/// <summary>
+	/// Simple MAPI mail message: the recipient kinds and MAPI's recipient layout.
+	/// </summary>
+	public class MapiMailMessage
+	{
+		/// <summary>
+		/// MAPI recipient classes (MAPI_TO, MAPI_CC, MAPI_BCC).
+		/// </summary>
+		public enum RecipientType : int
+		{
+			To = 1,
+			CC = 2,
+			BCC = 3
+		}
+
+		internal class MAPIHelperInterop
+		{
+			/// <summary>
+			/// MapiRecipDesc as Simple MAPI declares it (ANSI strings).
+			/// </summary>
+			[StructLayout( LayoutKind.Sequential, CharSet = CharSet.Ansi )]
+			internal struct MapiRecipDesc
+			{
+				public int Reserved;
+				public int RecipientClass;
+				public string Name;
+				public string Address;
+				public int eIDSize;
+				public IntPtr EntryID;
+			}
+		}
+	}
 }

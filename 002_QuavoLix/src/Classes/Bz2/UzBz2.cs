@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using LongPathUtils.LongPath;
+using static LongPathUtils.LongPath;
 using ICSharpCode.SharpZipLib.BZip2;
 using File = LongPathUtils.LongPath.File;
 using FileInfo = LongPathUtils.LongPath.FileInfo;
@@ -179,9 +179,9 @@ namespace QuavoLix.Classes.Bz2
                         // Whole percent of the source read so far. For example, 3 MiB read of a 10
                         // MiB file gives 30.
                         int percent = (int)Math.Floor((totalBytesReaded * 100) / (double)file.Length);
-                        // Covers only the latest read, not every read since the last event. For
-                        // example, one 1 MiB read of a 4 MiB file gives 25.
-                        double pDelta = Math.Round((bytesReaded * 100) / (double)file.Length, 2);
+                        // Covers every read since the last event, as BytesDelta does. For
+                        // example, 1 MiB read of a 4 MiB file since then gives 25.
+                        double pDelta = Math.Round((blockBytesReaded * 100) / (double)file.Length, 2);
                         FileProgression(this, new FileProgressEventArgs(file, totalBytesReaded, blockBytesReaded, percent, pDelta));
                         nextEventFireTime = DateTime.Now;
                         blockBytesReaded = 0;
@@ -219,7 +219,7 @@ namespace QuavoLix.Classes.Bz2
                 {
                     // Registered right after creation so that the finally block can clean it up on
                     // any path.
-                    _TempList.AddTemp(tempZip, overwrite: false);
+                    _TempList.AddTemp(tempZip, isDirectory: false);
                     
                     // Disposing the bzip2 stream then closes the temp file too, which must happen
                     // before the temp can be moved.
@@ -312,7 +312,7 @@ namespace QuavoLix.Classes.Bz2
             // written.
             using (Stream fs = File.Open(outputFilePath, FileMode.Create, FileAccess.Write, FileShare.None))
             {
-                _TempList.AddTemp(outputFilePath, overwrite: false);
+                _TempList.AddTemp(outputFilePath, isDirectory: false);
 
                 if (FileOperationStarted != null)
                     FileOperationStarted(this, new FileEventArgs(file));
@@ -329,7 +329,7 @@ namespace QuavoLix.Classes.Bz2
                     if (null != FileProgression && nextEventFireTime.AddMilliseconds(500) < DateTime.Now)
                     {
                         int percent = (int)Math.Floor((totalBytesWritten * 100) / (double)s.Length);
-                        double pDelta = Math.Round((bytesWritten * 100) / (double)s.Length, 2);
+                        double pDelta = Math.Round((blockBytesWritten * 100) / (double)s.Length, 2);
                         FileProgression(this, new FileProgressEventArgs(file, totalBytesWritten, blockBytesWritten, percent, pDelta));
                         nextEventFireTime = DateTime.Now;
                         blockBytesWritten = 0;

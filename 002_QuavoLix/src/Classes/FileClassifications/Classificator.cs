@@ -52,7 +52,7 @@ namespace QuavoLix.Classes.FileClassifications {
                     ClassificatorCompareAction caa = fileType.Actions[(offset == 0) ? 0 : 1] as ClassificatorCompareAction;
 
                     if (caa != null) {
-                        byte[] firstBytes = caa.GetFirstBytes();
+                        byte[] firstBytes = caa.GetFirstBytes().ToArray();
 
                         // Each possible leading byte of the compare action gets its own root, so
                         // one type can sit under several roots at the same offset.
@@ -122,9 +122,10 @@ namespace QuavoLix.Classes.FileClassifications {
                     foreach (long var in _Trees.Keys) { //nemusi nutne byt serazeny podle offsetu
                         sourceStream.Seek(var, System.IO.SeekOrigin.Begin);
                                 
-                        // A read past the end means this and any further offset cannot match.
+                        // A read past the end means this offset cannot match; the keys are not
+                        // sorted, so a later one may still be inside the file.
                         if ((inByte = sourceStream.ReadByte()) < 0)
-                            break;
+                            continue;
 
                         ClassificatorRoot root = new ClassificatorRoot((byte)inByte, var);
                         int index = _Trees[var].BinarySearch(root, _RootComparer);
@@ -152,10 +153,9 @@ namespace QuavoLix.Classes.FileClassifications {
                                 return fileType.Method;
                         }
 
-                        // Only the first offset whose byte hits a root is tried; if none of its
-                        // types match, the scan stops here and falls through to the search-only
-                        // types instead of trying later offsets.
-                        break;
+                        // None of this root's types match, so the later offsets are tried before
+                        // the search-only types.
+                        continue;
                     }
 
 

@@ -82,7 +82,7 @@ namespace QuavoLix.Classes.FileClassifications.Actions
             return new ClassificatorCompareAction(HexString.ToByteArray(hexTestString));
         }
 
-        internal static ClassificatorCompareAction FromMultiAsciiString(IEnumerable<string> asciiTestStrings)
+        internal static ClassificatorCompareAction FromMultiAsciiString(params string[] asciiTestStrings)
         {
             List<byte[]> bytes = new List<byte[]>();
             foreach (string asciiTestString in asciiTestStrings)
@@ -91,7 +91,7 @@ namespace QuavoLix.Classes.FileClassifications.Actions
             return new ClassificatorCompareAction(bytes);
         }
 
-        internal static ClassificatorCompareAction FromMultiHexString(IEnumerable<string> hexTestStrings)
+        internal static ClassificatorCompareAction FromMultiHexString(params string[] hexTestStrings)
         {
             List<byte[]> bytes = new List<byte[]>();
             foreach (string hexString in hexTestStrings) 
@@ -106,7 +106,7 @@ namespace QuavoLix.Classes.FileClassifications.Actions
             return new ClassificatorCompareAction(entry.GetBytes());
         }
 
-        internal static ClassificatorCompareAction FromMultiEntries(IEnumerable<ClassificatorCompareActionEntry> entries)
+        internal static ClassificatorCompareAction FromMultiEntries(params ClassificatorCompareActionEntry[] entries)
         {
             List<byte[]> bytes = new List<byte[]>();
             foreach(ClassificatorCompareActionEntry entry in entries)

@@ -1,0 +1,269 @@
+// STAND-IN for the 7-Zip wrapper that QuavoLix uses (its native 7z.dll and members are not served
+// by any registry): only the members QuavoLix calls. The format comes from the file's own bytes;
+// entries are listed by SharpCompress (zip, rar, 7z, tar) and DiscUtils (ISO 9660), with '\' as
+// the separator as 7-Zip gives them on Windows. A lone gzip, bzip2 or xz file lists its one inner
+// file; UDF and rpm images are recognised but not listed.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Text;
+using DiscUtils.Iso9660;
+using SharpCompress.Archives;
+using SharpCompress.Archives.Rar;
+using SharpCompress.Archives.SevenZip;
+using SharpCompress.Archives.Tar;
+using SharpCompress.Archives.Zip;
+using SharpCompress.Common;
+
+namespace SevenZip
+{
+	public enum InArchiveFormat
+	{
+		SevenZip,
+		Zip,
+		Rar,
+		GZip,
+		BZip2,
+		XZ,
+		Tar,
+		Rpm,
+		Iso,
+		Udf
+	}
+
+	/// <summary>
+	/// One entry of an archive.
+	/// </summary>
+	public struct ArchiveFileInfo
+	{
+		public int Index { get; set; }
+		public string FileName { get; set; }
+		public string FileExtension { get; set; }
+		public bool IsDirectory { get; set; }
+		public ulong Size { get; set; }
+		public ulong PackedSize { get; set; }
+		public DateTime CreationTime { get; set; }
+		public DateTime LastWriteTime { get; set; }
+		public DateTime LastAccessTime { get; set; }
+		public uint Attributes { get; set; }
+		public bool Encrypted { get; set; }
+		public string EncryptionMethod { get; set; }
+	}
+
+	public sealed class SevenZipExtractor : IDisposable
+	{
+		readonly string _FileName;
+		readonly FileStream _Stream;
+		ReadOnlyCollection<ArchiveFileInfo> _Data;
+
+		/// <summary>
+		/// Opens the archive (so a file another process holds locked fails here) and reads its
+		/// format; a file with no known signature is not an archive and throws.
+		/// </summary>
+		public SevenZipExtractor(string archiveFullName)
+		{
+			_FileName = archiveFullName;
+			_Stream = new FileStream(archiveFullName, FileMode.Open, FileAccess.Read, FileShare.Read);
+			InArchiveFormat? format = Detect(_Stream);
+			if (format == null)
+			{
+				_Stream.Dispose();
+				throw new ArgumentException("The file \"" + archiveFullName + "\" is not a valid archive.");
+			}
+			Format = format.Value;
+		}
+
+		public InArchiveFormat Format { get; private set; }
+
+
+		public ReadOnlyCollection<ArchiveFileInfo> ArchiveFileData
+		{
+			get
+			{
+				if (_Data == null)
+					_Data = new ReadOnlyCollection<ArchiveFileInfo>(List());
+				return _Data;
+			}
+		}
+
+		public void Dispose()
+		{
+			_Stream.Dispose();
+		}
+
+		static bool Match(byte[] bytes, int offset, string ascii)
+		{
+			for (int i = 0; i < ascii.Length; i++)
+				if (offset + i >= bytes.Length || bytes[offset + i] != (byte)ascii[i])
+					return false;
+			return true;
+		}
+
+		static InArchiveFormat? Detect(Stream stream)
+		{
+			byte[] head = new byte[0x8800 + 0x800 * 4];
+			int read = 0, n;
+			while (read < head.Length && (n = stream.Read(head, read, head.Length - read)) > 0)
+				read += n;
+			Array.Resize(ref head, read);
+
+			if (Match(head, 0, "PK\x03\x04") || Match(head, 0, "PK\x05\x06") || Match(head, 0, "PK\x07\x08"))
+				return InArchiveFormat.Zip;
+			if (Match(head, 0, "Rar!\x1a\x07"))
+				return InArchiveFormat.Rar;
+			if (Match(head, 0, "7z\xbc\xaf\x27\x1c"))
+				return InArchiveFormat.SevenZip;
+			if (Match(head, 0, "\x1f\x8b"))
+				return InArchiveFormat.GZip;
+			if (Match(head, 0, "BZh"))
+				return InArchiveFormat.BZip2;
+			if (Match(head, 0, "\xfd" + "7zXZ\0"))
+				return InArchiveFormat.XZ;
+			if (Match(head, 0, "\xed\xab\xee\xdb"))
+				return InArchiveFormat.Rpm;
+			if (Match(head, 257, "ustar"))
+				return InArchiveFormat.Tar;
+			// The volume descriptors start at sector 16 (0x8000), one 2048-byte sector each.
+			for (int sector = 0; sector < 5; sector++)
+				if (Match(head, 0x8001 + sector * 0x800, "NSR02") || Match(head, 0x8001 + sector * 0x800, "NSR03"))
+					return InArchiveFormat.Udf;
+			if (Match(head, 0x8001, "CD001"))
+				return InArchiveFormat.Iso;
+			return null;
+		}
+
+		List<ArchiveFileInfo> List()
+		{
+			_Stream.Position = 0;
+			switch (Format)
+			{
+				case InArchiveFormat.Zip:
+					using (IArchive archive = ZipArchive.Open(_Stream, new SharpCompress.Readers.ReaderOptions { LeaveStreamOpen = true }))
+						return List(archive);
+				case InArchiveFormat.Rar:
+					using (IArchive archive = RarArchive.Open(_Stream, new SharpCompress.Readers.ReaderOptions { LeaveStreamOpen = true }))
+						return List(archive);
+				case InArchiveFormat.SevenZip:
+					using (IArchive archive = SevenZipArchive.Open(_Stream, new SharpCompress.Readers.ReaderOptions { LeaveStreamOpen = true }))
+						return List(archive);
+				case InArchiveFormat.Tar:
+					using (IArchive archive = TarArchive.Open(_Stream, new SharpCompress.Readers.ReaderOptions { LeaveStreamOpen = true }))
+						return List(archive);
+				case InArchiveFormat.GZip:
+				case InArchiveFormat.BZip2:
+				case InArchiveFormat.XZ:
+					return new List<ArchiveFileInfo> { Inner() };
+				case InArchiveFormat.Iso:
+					return ListIso();
+			}
+			throw new NotSupportedException("Listing " + Format + " archives is not supported.");
+		}
+
+		static List<ArchiveFileInfo> List(IArchive archive)
+		{
+			List<ArchiveFileInfo> list = new List<ArchiveFileInfo>();
+			foreach (IArchiveEntry entry in archive.Entries)
+			{
+				string name = entry.Key.Replace('/', '\\').TrimEnd('\\');
+				list.Add(new ArchiveFileInfo
+				{
+					Index = list.Count,
+					FileName = name,
+					FileExtension = entry.IsDirectory ? "" : Path.GetExtension(name),
+					IsDirectory = entry.IsDirectory,
+					Size = (ulong)entry.Size,
+					PackedSize = (ulong)entry.CompressedSize,
+					CreationTime = entry.CreatedTime ?? DateTime.MinValue,
+					LastWriteTime = entry.LastModifiedTime ?? DateTime.MinValue,
+					LastAccessTime = entry.LastAccessedTime ?? DateTime.MinValue,
+					Attributes = Attributes(entry),
+					Encrypted = entry.IsEncrypted,
+					EncryptionMethod = entry.CompressionType == CompressionType.None ? "Store" : entry.CompressionType.ToString()
+				});
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// The entry's attributes where the format keeps them (some SharpCompress entries throw),
+		/// else those of a plain folder or file.
+		/// </summary>
+		static uint Attributes(IArchiveEntry entry)
+		{
+			try
+			{
+				if (entry.Attrib.HasValue)
+					return (uint)entry.Attrib.Value;
+			}
+			catch (NotImplementedException)
+			{ }
+			return entry.IsDirectory ? 0x10u : 0x20u;
+		}
+
+		/// <summary>
+		/// The one file inside a gzip, bzip2 or xz file: the file name less its extension; gzip
+		/// stores the unpacked size (modulo 4 GiB) in its last four bytes.
+		/// </summary>
+		ArchiveFileInfo Inner()
+		{
+			string name = Path.GetFileNameWithoutExtension(_FileName.Replace('\\', '/'));
+			ulong size = 0;
+			if (Format == InArchiveFormat.GZip && _Stream.Length >= 4)
+			{
+				byte[] trailer = new byte[4];
+				_Stream.Position = _Stream.Length - 4;
+				_Stream.Read(trailer, 0, 4);
+				size = BitConverter.ToUInt32(trailer, 0);
+			}
+			FileInfo info = new FileInfo(_FileName);
+			return new ArchiveFileInfo
+			{
+				Index = 0,
+				FileName = name,
+				FileExtension = Path.GetExtension(name),
+				Size = size,
+				PackedSize = (ulong)info.Length,
+				CreationTime = info.CreationTime,
+				LastWriteTime = info.LastWriteTime,
+				LastAccessTime = info.LastAccessTime,
+				Attributes = 0x20,
+				EncryptionMethod = Format == InArchiveFormat.GZip ? "Deflate" : Format == InArchiveFormat.BZip2 ? "BZip2" : "LZMA2"
+			};
+		}
+
+		List<ArchiveFileInfo> ListIso()
+		{
+			List<ArchiveFileInfo> list = new List<ArchiveFileInfo>();
+			using (CDReader reader = new CDReader(_Stream, true))
+			{
+				foreach (string dir in reader.GetDirectories("", "*.*", SearchOption.AllDirectories))
+					list.Add(IsoEntry(reader, dir, true, list.Count));
+				foreach (string file in reader.GetFiles("", "*.*", SearchOption.AllDirectories))
+					list.Add(IsoEntry(reader, file, false, list.Count));
+			}
+			return list;
+		}
+
+		static ArchiveFileInfo IsoEntry(CDReader reader, string path, bool directory, int index)
+		{
+			// 7-Zip shows the names without the ";1" file version.
+			string name = System.Text.RegularExpressions.Regex.Replace(path.Trim('\\'), ";\\d+$", "");
+			ulong size = directory ? 0 : (ulong)reader.GetFileLength(path);
+			return new ArchiveFileInfo
+			{
+				Index = index,
+				FileName = name,
+				FileExtension = directory ? "" : Path.GetExtension(name),
+				IsDirectory = directory,
+				Size = size,
+				PackedSize = size,
+				CreationTime = reader.GetCreationTime(path),
+				LastWriteTime = reader.GetLastWriteTime(path),
+				LastAccessTime = reader.GetLastAccessTime(path),
+				Attributes = (uint)reader.GetAttributes(path),
+				EncryptionMethod = ""
+			};
+		}
+	}
+}
