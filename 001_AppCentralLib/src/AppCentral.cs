@@ -625,9 +625,9 @@ namespace AppCentralLib
 						RaiseEvent (new UpdateEventArgs (null, 0, 0, 0, AfterUpdateOperation.None, ProgressType.Failed));
 					}
 				} else {
-					// Also reached with a null response; it throws there, and the mutex below is
-					// not closed.
-					UpdateVersions (updateResponse);
+					// A null response (mutex taken, or no answer) has no versions to store.
+					if (updateResponse != null)
+						UpdateVersions (updateResponse);
 					returnValue = UpdateResponse.UpToDate;
 					RaiseEvent (new UpdateEventArgs (null, 0, 0, 0, AfterUpdateOperation.None, ProgressType.UpToDate));
 				}
