@@ -15,6 +15,7 @@ using SharpCompress.Archives.SevenZip;
 using SharpCompress.Archives.Tar;
 using SharpCompress.Archives.Zip;
 using SharpCompress.Common;
+using SharpCompress.Readers;
 
 namespace SevenZip
 {
@@ -136,28 +137,32 @@ namespace SevenZip
 		List<ArchiveFileInfo> List()
 		{
 			_Stream.Position = 0;
+			Func<Stream, ReaderOptions, IArchive> open = null;
 			switch (Format)
 			{
 				case InArchiveFormat.Zip:
-					using (IArchive archive = ZipArchive.Open(_Stream, new SharpCompress.Readers.ReaderOptions { LeaveStreamOpen = true }))
-						return List(archive);
+					open = ZipArchive.Open;
+					break;
 				case InArchiveFormat.Rar:
-					using (IArchive archive = RarArchive.Open(_Stream, new SharpCompress.Readers.ReaderOptions { LeaveStreamOpen = true }))
-						return List(archive);
+					open = RarArchive.Open;
+					break;
 				case InArchiveFormat.SevenZip:
-					using (IArchive archive = SevenZipArchive.Open(_Stream, new SharpCompress.Readers.ReaderOptions { LeaveStreamOpen = true }))
-						return List(archive);
+					open = SevenZipArchive.Open;
+					break;
 				case InArchiveFormat.Tar:
-					using (IArchive archive = TarArchive.Open(_Stream, new SharpCompress.Readers.ReaderOptions { LeaveStreamOpen = true }))
-						return List(archive);
+					open = TarArchive.Open;
+					break;
 				case InArchiveFormat.GZip:
 				case InArchiveFormat.BZip2:
 				case InArchiveFormat.XZ:
 					return new List<ArchiveFileInfo> { Inner() };
 				case InArchiveFormat.Iso:
 					return ListIso();
+				default:
+					throw new NotSupportedException("Listing " + Format + " archives is not supported.");
 			}
-			throw new NotSupportedException("Listing " + Format + " archives is not supported.");
+			using (IArchive archive = open(_Stream, new ReaderOptions { LeaveStreamOpen = true }))
+				return List(archive);
 		}
 
 		static List<ArchiveFileInfo> List(IArchive archive)
