@@ -76,7 +76,6 @@ namespace QuavoLix.CM.ShellExt
 	[Flags]
 	public enum MF : uint
 	{
-		BYCOMMAND = 0x00000000,
 		BYPOSITION = 0x00000400
 	}
 
@@ -94,7 +93,6 @@ namespace QuavoLix.CM.ShellExt
 
 	public static class WinError
 	{
-		public const int S_OK = 0;
 		public const int E_FAIL = unchecked((int)0x80004005);
 
 		/// <summary>
