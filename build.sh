@@ -4,7 +4,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 mkdir -p bin tests/bin
-for lib in user32 shell32 ole32 Gdi32; do
+for lib in user32 shell32 ole32 Gdi32 MAPI32.DLL; do
 	gcc -shared -fPIC -o bin/lib$lib.so stubs/WinShell/winshell.c
 	cp bin/lib$lib.so tests/bin/
 done

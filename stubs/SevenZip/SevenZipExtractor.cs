@@ -1,12 +1,15 @@
 // STAND-IN for the 7-Zip wrapper that QuavoLix uses (its native 7z.dll and members are not served
 // by any registry): only the members QuavoLix calls. The format comes from the file's own bytes;
-// entries are listed by SharpCompress (zip, rar, 7z, tar) and DiscUtils (ISO 9660), with '\' as
-// the separator as 7-Zip gives them on Windows. A lone gzip, bzip2 or xz file lists its one inner
-// file; UDF and rpm images are recognised but not listed.
+// entries are listed and extracted by SharpCompress (zip, rar, 7z, tar) and DiscUtils (ISO 9660),
+// with '\' as the separator as 7-Zip gives them on Windows. A lone gzip, bzip2 or xz file lists
+// and extracts its one inner file; UDF and rpm images are recognised but not listed. A wrong or
+// missing password throws CryptographicException.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.IO.Compression;
+using CryptographicException = System.Security.Cryptography.CryptographicException;
 using System.Text;
 using DiscUtils.Iso9660;
 using SharpCompress.Archives;
@@ -15,6 +18,8 @@ using SharpCompress.Archives.SevenZip;
 using SharpCompress.Archives.Tar;
 using SharpCompress.Archives.Zip;
 using SharpCompress.Common;
+using SharpCompress.Compressors.BZip2;
+using SharpCompress.Compressors.Xz;
 using SharpCompress.Readers;
 
 namespace SevenZip
@@ -52,11 +57,33 @@ namespace SevenZip
 		public string EncryptionMethod { get; set; }
 	}
 
+	public sealed class ProgressEventArgs : EventArgs
+	{
+		public ProgressEventArgs(byte percentDone)
+		{
+			PercentDone = percentDone;
+		}
+
+		public byte PercentDone { get; private set; }
+	}
+
 	public sealed class SevenZipExtractor : IDisposable
 	{
 		readonly string _FileName;
 		readonly FileStream _Stream;
+		readonly string _Password;
 		ReadOnlyCollection<ArchiveFileInfo> _Data;
+
+		/// <summary>
+		/// Percent of the bytes written so far, while ExtractArchive runs.
+		/// </summary>
+		public event EventHandler<ProgressEventArgs> Extracting;
+
+		public SevenZipExtractor(string archiveFullName, string password)
+			: this(archiveFullName)
+		{
+			_Password = password;
+		}
 
 		/// <summary>
 		/// Opens the archive (so a file another process holds locked fails here) and reads its
@@ -134,34 +161,137 @@ namespace SevenZip
 			return null;
 		}
 
+		/// <summary>
+		/// Writes every entry under the directory, keeping the entries' folders.
+		/// </summary>
+		public void ExtractArchive(string directory)
+		{
+			Directory.CreateDirectory(directory);
+			switch (Format)
+			{
+				case InArchiveFormat.GZip:
+				case InArchiveFormat.BZip2:
+				case InArchiveFormat.XZ:
+					_Stream.Position = 0;
+					ArchiveFileInfo inner = Inner();
+					_Stream.Position = 0;
+					Stream input = Format == InArchiveFormat.GZip ? new GZipStream(_Stream, CompressionMode.Decompress, true)
+						: Format == InArchiveFormat.BZip2 ? new BZip2Stream(_Stream, SharpCompress.Compressors.CompressionMode.Decompress, false) : (Stream)new XZStream(_Stream);
+					using (input)
+						Write(input, Path.Combine(directory, inner.FileName), _Stream.Length, 0);
+					break;
+				case InArchiveFormat.Iso:
+					long total = 0, done = 0;
+					foreach (ArchiveFileInfo entry in ArchiveFileData)
+						total += (long)entry.Size;
+					_Stream.Position = 0;
+					using (CDReader reader = new CDReader(_Stream, true))
+					{
+						foreach (string dir in reader.GetDirectories("", "*.*", SearchOption.AllDirectories))
+							Directory.CreateDirectory(Path.Combine(directory, dir.Trim('\\').Replace('\\', '/')));
+						foreach (string file in reader.GetFiles("", "*.*", SearchOption.AllDirectories))
+							using (Stream entry = reader.OpenFile(file, FileMode.Open))
+								done += Write(entry, Path.Combine(directory, IsoEntry(reader, file, false, 0).FileName.Replace('\\', '/')), total, done);
+					}
+					break;
+				default:
+					ExtractEntries(directory);
+					break;
+			}
+		}
+
+		void ExtractEntries(string directory)
+		{
+			_Stream.Position = 0;
+			using (IArchive archive = OpenArchive())
+			{
+				long total = archive.TotalUncompressSize, done = 0;
+				foreach (IArchiveEntry entry in archive.Entries)
+				{
+					string path = Path.Combine(directory, entry.Key.Replace('\\', '/').TrimEnd('/'));
+					if (entry.IsDirectory)
+					{
+						Directory.CreateDirectory(path);
+						continue;
+					}
+					if (entry.IsEncrypted && _Password == null)
+						throw new CryptographicException("A password is needed for " + entry.Key);
+					try
+					{
+						using (Stream stream = entry.OpenEntryStream())
+							done += Write(stream, path, total, done);
+					}
+					catch (Exception ex)
+					{
+						// A wrong password shows as a bad key or as damaged data.
+						if (entry.IsEncrypted)
+							throw new CryptographicException("Wrong password for " + entry.Key, ex);
+						throw;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Copies the stream into the file, its folder created; reports done + written of total.
+		/// </summary>
+		long Write(Stream input, string path, long total, long done)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			byte[] buffer = new byte[81920];
+			long written = 0;
+			int n;
+			using (FileStream output = File.Create(path))
+				while ((n = input.Read(buffer, 0, buffer.Length)) > 0)
+				{
+					output.Write(buffer, 0, n);
+					written += n;
+					if (Extracting != null && total > 0)
+						Extracting(this, new ProgressEventArgs((byte)Math.Min(100, (done + written) * 100 / total)));
+				}
+			return written;
+		}
+
+		/// <summary>
+		/// Opens the archive with SharpCompress; encrypted names (7z) need the right password.
+		/// </summary>
+		IArchive OpenArchive()
+		{
+			ReaderOptions options = new ReaderOptions { LeaveStreamOpen = true, Password = _Password };
+			try
+			{
+				switch (Format)
+				{
+					case InArchiveFormat.Zip:
+						return ZipArchive.Open(_Stream, options);
+					case InArchiveFormat.Rar:
+						return RarArchive.Open(_Stream, options);
+					case InArchiveFormat.SevenZip:
+						return SevenZipArchive.Open(_Stream, options);
+					case InArchiveFormat.Tar:
+						return TarArchive.Open(_Stream, options);
+				}
+			}
+			catch (Exception ex) when (ex is SharpCompress.Common.CryptographicException || (_Password != null && Format == InArchiveFormat.SevenZip))
+			{
+				throw new CryptographicException(ex.Message, ex);
+			}
+			throw new NotSupportedException("Reading " + Format + " archives is not supported.");
+		}
+
 		List<ArchiveFileInfo> List()
 		{
 			_Stream.Position = 0;
-			Func<Stream, ReaderOptions, IArchive> open = null;
 			switch (Format)
 			{
-				case InArchiveFormat.Zip:
-					open = ZipArchive.Open;
-					break;
-				case InArchiveFormat.Rar:
-					open = RarArchive.Open;
-					break;
-				case InArchiveFormat.SevenZip:
-					open = SevenZipArchive.Open;
-					break;
-				case InArchiveFormat.Tar:
-					open = TarArchive.Open;
-					break;
 				case InArchiveFormat.GZip:
 				case InArchiveFormat.BZip2:
 				case InArchiveFormat.XZ:
 					return new List<ArchiveFileInfo> { Inner() };
 				case InArchiveFormat.Iso:
 					return ListIso();
-				default:
-					throw new NotSupportedException("Listing " + Format + " archives is not supported.");
 			}
-			using (IArchive archive = open(_Stream, new ReaderOptions { LeaveStreamOpen = true }))
+			using (IArchive archive = OpenArchive())
 				return List(archive);
 		}
 

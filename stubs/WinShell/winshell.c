@@ -1,13 +1,18 @@
 /*
- * STAND-IN for the Windows shell and GDI (user32, shell32, ole32, Gdi32), not the real thing.
- * Built by build.sh into libuser32.so, libshell32.so, libole32.so and libGdi32.so beside the
- * programs, so that Mono finds the functions that QuavoLix's declarations call.
+ * STAND-IN for the Windows shell and GDI (user32, shell32, ole32, Gdi32) and for the mail program
+ * behind Simple MAPI (MAPI32.DLL), not the real things.
+ * Built by build.sh into libuser32.so, libshell32.so, libole32.so, libGdi32.so and libMAPI32.DLL.so
+ * beside the programs, so that Mono finds the functions that QuavoLix's declarations call.
  * Menus are recorded and printed (one line an item), DROPFILES blocks are parsed for real,
- * ReleaseStgMedium frees the HGLOBAL, and the painting and notification calls do nothing.
+ * ReleaseStgMedium frees the HGLOBAL, the painting and notification calls do nothing, and
+ * MAPISendMail prints the message it is given (subject, recipients, each attachment's path and
+ * size) as the mail program would show it, and answers success.
  */
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
+#include <string.h>
+#include <sys/stat.h>
 
 #define MF_POPUP 0x10u
 #define MF_SEPARATOR 0x800u
@@ -129,5 +134,55 @@ int32_t SendMessage(void *window, int32_t message, void *wparam, int32_t lparam)
 
 int32_t BitBlt(void *dest, int32_t x, int32_t y, int32_t width, int32_t height, void *source, int32_t sx, int32_t sy, uint32_t rop)
 {
+	return 0;
+}
+
+/* Simple MAPI's structures (ULONG is 32 bits, as on Windows). */
+typedef struct {
+	uint32_t reserved, recip_class;
+	const char *name, *address;
+	uint32_t entry_id_size;
+	void *entry_id;
+} MapiRecipDesc;
+
+typedef struct {
+	uint32_t reserved, flags, position;
+	const char *path, *name;
+	void *type;
+} MapiFileDesc;
+
+typedef struct {
+	uint32_t reserved;
+	const char *subject, *note, *message_type, *date_received, *conversation_id;
+	uint32_t flags;
+	MapiRecipDesc *originator;
+	uint32_t recip_count;
+	MapiRecipDesc *recips;
+	uint32_t file_count;
+	MapiFileDesc *files;
+} MapiMessage;
+
+uint32_t MAPISendMail(uintptr_t session, uintptr_t ui_param, const MapiMessage *message, uint32_t flags, uint32_t reserved)
+{
+	uint32_t i;
+	printf("mail flags %#x subject \"%s\" body \"%s\"\n", flags, message->subject ? message->subject : "", message->note ? message->note : "");
+	for (i = 0; i < message->recip_count; i++)
+		printf("mail to (class %u) \"%s\" <%s>\n", message->recips[i].recip_class, message->recips[i].name ? message->recips[i].name : "",
+			message->recips[i].address ? message->recips[i].address : "");
+	for (i = 0; i < message->file_count; i++) {
+		/* The path is a Windows one: its '\' are this system's '/'. */
+		char path[4096];
+		struct stat st;
+		char *c;
+		snprintf(path, sizeof path, "%s", message->files[i].path);
+		for (c = path; *c; c++)
+			if (*c == '\\')
+				*c = '/';
+		if (stat(path, &st) == 0)
+			printf("mail attachment \"%s\" %lld bytes\n", message->files[i].path, (long long)st.st_size);
+		else
+			printf("mail attachment \"%s\" missing\n", message->files[i].path);
+	}
+	fflush(stdout);
 	return 0;
 }

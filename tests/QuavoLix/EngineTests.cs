@@ -111,6 +111,9 @@ namespace QuavoLix.Tests.QuavoLix
 			Assert.Equal(UzCompressionLevel.Fast, formats[3].GetCompressionLevelFromIndex(0));
 			Assert.True(formats[2].IsZipX() && formats[1].CanSplit() && !formats[5].CanHaveMoreFile() && formats[0].EncryptHeaders());
 			Assert.Equal(new[] { ".7z", ".zip", ".zipx", ".xz", ".tar", ".gz", ".bz2", "" }, formats.Select(f => f.GetExtension()));
+			// Each method the window lists is the method its index gives.
+			foreach (AtBase format in formats.Take(7))
+				Assert.Equal(format.CompressionMethods(), format.CompressionMethods().Select((m, i) => format.GetCompressionMethodFromIndex(i).ToString()), StringComparer.OrdinalIgnoreCase);
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace QuavoLix.Classes
@@ -185,10 +186,60 @@ namespace QuavoLix.Classes
 	#endregion
 
 	/// <summary>
-	/// Simple MAPI mail message: the recipient kinds and MAPI's recipient layout.
+	/// Simple MAPI mail message: subject, body, recipients and attached files, shown by the mail
+	/// program through MAPISendMail.
 	/// </summary>
 	public class MapiMailMessage
 	{
+		public string Subject;
+		public string Body;
+		public readonly RecipientCollection Recipients = new RecipientCollection();
+		public readonly List<string> Files = new List<string>();
+
+		public MapiMailMessage( string subject, string body )
+		{
+			Subject = subject;
+			Body = body;
+		}
+
+		/// <summary>
+		/// Hands the message to the mail program, which shows it to be completed and sent;
+		/// returns MAPI's result (0 for success).
+		/// </summary>
+		public int ShowDialog()
+		{
+			MAPIHelperInterop.MapiMessage message = new MAPIHelperInterop.MapiMessage();
+			message.Subject = Subject;
+			message.NoteText = Body;
+			int fileSize = Marshal.SizeOf( typeof( MAPIHelperInterop.MapiFileDesc ) );
+			IntPtr files = Files.Count == 0 ? IntPtr.Zero : Marshal.AllocHGlobal( Files.Count * fileSize );
+			using ( RecipientCollection.InteropRecipientCollection recipients = Recipients.GetInteropRepresentation() )
+			{
+				try
+				{
+					message.RecipientCount = Recipients.Count;
+					message.Recipients = recipients.Handle;
+					for ( int i = 0; i < Files.Count; i++ )
+					{
+						MAPIHelperInterop.MapiFileDesc file = new MAPIHelperInterop.MapiFileDesc();
+						file.Position = -1;
+						file.Path = Files[i];
+						Marshal.StructureToPtr( file, IntPtr.Add( files, i * fileSize ), false );
+					}
+					message.FileCount = Files.Count;
+					message.Files = files;
+					return MAPIHelperInterop.MAPISendMail( IntPtr.Zero, IntPtr.Zero, message, MAPIHelperInterop.MAPI_DIALOG | MAPIHelperInterop.MAPI_LOGON_UI, 0 );
+				}
+				finally
+				{
+					for ( int i = 0; i < Files.Count; i++ )
+						Marshal.DestroyStructure( IntPtr.Add( files, i * fileSize ), typeof( MAPIHelperInterop.MapiFileDesc ) );
+					if ( files != IntPtr.Zero )
+						Marshal.FreeHGlobal( files );
+				}
+			}
+		}
+
 		/// <summary>
 		/// MAPI recipient classes (MAPI_TO, MAPI_CC, MAPI_BCC).
 		/// </summary>
@@ -201,6 +252,46 @@ namespace QuavoLix.Classes
 
 		internal class MAPIHelperInterop
 		{
+			internal const int MAPI_LOGON_UI = 0x1;
+			internal const int MAPI_DIALOG = 0x8;
+
+			[DllImport( "MAPI32.DLL", CharSet = CharSet.Ansi )]
+			internal static extern int MAPISendMail( IntPtr session, IntPtr uiParam, MapiMessage message, int flags, int reserved );
+
+			/// <summary>
+			/// MapiMessage as Simple MAPI declares it (ANSI strings).
+			/// </summary>
+			[StructLayout( LayoutKind.Sequential, CharSet = CharSet.Ansi )]
+			internal class MapiMessage
+			{
+				public int Reserved;
+				public string Subject;
+				public string NoteText;
+				public string MessageType;
+				public string DateReceived;
+				public string ConversationID;
+				public int Flags;
+				public IntPtr Originator;
+				public int RecipientCount;
+				public IntPtr Recipients;
+				public int FileCount;
+				public IntPtr Files;
+			}
+
+			/// <summary>
+			/// MapiFileDesc: the attachment's path; Position -1 leaves its place to the mail program.
+			/// </summary>
+			[StructLayout( LayoutKind.Sequential, CharSet = CharSet.Ansi )]
+			internal struct MapiFileDesc
+			{
+				public int Reserved;
+				public int Flags;
+				public int Position;
+				public string Path;
+				public string Name;
+				public IntPtr Type;
+			}
+
 			/// <summary>
 			/// MapiRecipDesc as Simple MAPI declares it (ANSI strings).
 			/// </summary>

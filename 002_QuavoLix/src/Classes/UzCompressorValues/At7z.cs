@@ -48,6 +48,7 @@ namespace QuavoLix.Classes.UzCompressorValues
             return new[]
                    {
                        "LZMA",
+                       "LZMA2",
                        "PPMd",
                        "BZip2",
                    };
@@ -85,7 +86,7 @@ namespace QuavoLix.Classes.UzCompressorValues
         [SuppressMessage("Microsoft.Performance", "CA1814:PreferJaggedArraysOverMultidimensional", MessageId = "Member", Justification = "rules out false positives")]
         internal override int[] SfxForCompressionMethod()
         {
-            // Contains -1 followed by 0..2, one entry more than the method list.
+            // Contains -1 followed by 0..2, one entry a method.
             return new[]
                    {
                        -1,
