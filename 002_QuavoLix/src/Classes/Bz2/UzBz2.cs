@@ -303,6 +303,7 @@ namespace QuavoLix.Classes.Bz2
 
             long totalBytesWritten = 0;
             long blockBytesWritten = 0;
+            long lastPosition = 0;
             DateTime nextEventFireTime = DateTime.MinValue;
 
             // Events for extraction report the archive, not the file being written.
@@ -328,8 +329,10 @@ namespace QuavoLix.Classes.Bz2
 
                     if (null != FileProgression && nextEventFireTime.AddMilliseconds(500) < DateTime.Now)
                     {
-                        int percent = (int)Math.Floor((totalBytesWritten * 100) / (double)s.Length);
-                        double pDelta = Math.Round((blockBytesWritten * 100) / (double)s.Length, 2);
+                        // The unpacked size is not known: the percent is that of the archive read.
+                        int percent = (int)Math.Floor((s.Position * 100) / (double)s.Length);
+                        double pDelta = Math.Round(((s.Position - lastPosition) * 100) / (double)s.Length, 2);
+                        lastPosition = s.Position;
                         FileProgression(this, new FileProgressEventArgs(file, totalBytesWritten, blockBytesWritten, percent, pDelta));
                         nextEventFireTime = DateTime.Now;
                         blockBytesWritten = 0;
