@@ -187,6 +187,10 @@ namespace QuavoLix
             return PasswordWindow.Ask();
         }
 
+        /// <summary>
+        /// Writes the archive's entries under the folder: bz2 through UzBz2, the rest through
+        /// 7-Zip; a wrong password throws BadPasswordException.
+        /// </summary>
         internal static void ExtractTo(string file, OperationFormat format, string folder, string password, Action<int> progress)
         {
             if (format == OperationFormat.Bzip2)
