@@ -196,12 +196,7 @@ namespace QuavoLix
             if (format == OperationFormat.Bzip2)
             {
                 UzBz2 bz2 = new UzBz2(file);
-                Exception error = null;
-                bz2.FileProgression += (s, e) => progress(e.Percent);
-                bz2.FileOperationError += (s, e) => error = e.Exception;
-                bz2.Extract(LongPath.Path.Combine(folder, bz2.InnerFilename, true));
-                if (error != null)
-                    throw error;
+                RunBz2(bz2, progress, () => bz2.Extract(LongPath.Path.Combine(folder, bz2.InnerFilename, true)));
                 return;
             }
             try
@@ -216,6 +211,20 @@ namespace QuavoLix
             {
                 throw new BadPasswordException(ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Runs an operation of UzBz2 with its percent handed to progress; the error that its event
+        /// reports is thrown here.
+        /// </summary>
+        static void RunBz2(UzBz2 bz2, Action<int> progress, Action operation)
+        {
+            Exception error = null;
+            bz2.FileProgression += (s, e) => progress(e.Percent);
+            bz2.FileOperationError += (s, e) => error = e.Exception;
+            operation();
+            if (error != null)
+                throw error;
         }
 
         #endregion
@@ -326,12 +335,7 @@ namespace QuavoLix
                 if (format.GetArchiveFormat() == UzArchiveFormat.BZip2)
                 {
                     UzBz2 bz2 = new UzBz2(archive);
-                    Exception error = null;
-                    bz2.FileProgression += (s, e) => progress(e.Percent);
-                    bz2.FileOperationError += (s, e) => error = e.Exception;
-                    bz2.CompressBZip2(items[0]);
-                    if (error != null)
-                        throw error;
+                    RunBz2(bz2, progress, () => bz2.CompressBZip2(items[0]));
                     return;
                 }
                 SevenZipCompressor compressor = NewCompressor(format, levelIndex, method, encryptionIndex);

@@ -64,11 +64,6 @@ namespace SevenZip
 
 		public event EventHandler<ProgressEventArgs> Compressing;
 
-		public SevenZipCompressor()
-		{
-			CompressionLevel = CompressionLevel.Normal;
-		}
-
 		/// <summary>
 		/// The 7zz switches for the settings: format, level, method and, with a password, the
 		/// encryption (the zip method; the 7z headers where EncryptHeaders).

@@ -2,8 +2,8 @@
 // by any registry): only the members QuavoLix calls. The format comes from the file's own bytes;
 // entries are listed and extracted by SharpCompress (zip, rar, 7z, tar) and DiscUtils (ISO 9660),
 // with '\' as the separator as 7-Zip gives them on Windows. A lone gzip, bzip2 or xz file lists
-// and extracts its one inner file; UDF and rpm images are recognised but not listed. A wrong or
-// missing password throws CryptographicException.
+// its one inner file (QuavoLix extracts bzip2 itself, the others are extracted here); UDF and rpm
+// images are recognised but not listed. A wrong or missing password throws CryptographicException.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,7 +18,6 @@ using SharpCompress.Archives.SevenZip;
 using SharpCompress.Archives.Tar;
 using SharpCompress.Archives.Zip;
 using SharpCompress.Common;
-using SharpCompress.Compressors.BZip2;
 using SharpCompress.Compressors.Xz;
 using SharpCompress.Readers;
 
@@ -170,15 +169,12 @@ namespace SevenZip
 			switch (Format)
 			{
 				case InArchiveFormat.GZip:
-				case InArchiveFormat.BZip2:
 				case InArchiveFormat.XZ:
-					_Stream.Position = 0;
+					// Only gzip stores the unpacked size, so only gzip reports progress.
 					ArchiveFileInfo inner = Inner();
 					_Stream.Position = 0;
-					Stream input = Format == InArchiveFormat.GZip ? new GZipStream(_Stream, CompressionMode.Decompress, true)
-						: Format == InArchiveFormat.BZip2 ? new BZip2Stream(_Stream, SharpCompress.Compressors.CompressionMode.Decompress, false) : (Stream)new XZStream(_Stream);
-					using (input)
-						Write(input, Path.Combine(directory, inner.FileName), _Stream.Length, 0);
+					using (Stream input = Format == InArchiveFormat.GZip ? new GZipStream(_Stream, CompressionMode.Decompress, true) : (Stream)new XZStream(_Stream))
+						Write(input, Path.Combine(directory, inner.FileName), (long)inner.Size, 0);
 					break;
 				case InArchiveFormat.Iso:
 					long total = 0, done = 0;
