@@ -10,7 +10,8 @@ for lib in user32 shell32 ole32 Gdi32 MAPI32.DLL; do
 done
 dotnet build QuavoLix.sln -nologo -v q
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+rm -f tests/bin/results.xml
 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/QuavoLix.Tests.dll \
-	-parallel none -noshadow -xml tests/bin/results.xml || status=$?
+	-parallel none -noshadow -noappdomain -xml tests/bin/results.xml || status=$?
 sed -n 's/.*<assembly [^>]*passed="\([0-9]*\)" failed="\([0-9]*\)" skipped="\([0-9]*\)".*/Tests: \1 passed, \2 failed, \3 skipped/p' tests/bin/results.xml
 exit ${status:-0}

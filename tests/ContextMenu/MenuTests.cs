@@ -54,8 +54,10 @@ namespace QuavoLix.Tests.ContextMenu
 			Marshal.StructureToPtr(cmi, pici, false);
 			menu.InvokeCommand(pici);
 			Marshal.FreeHGlobal(pici);
-			for (int i = 0; i < 100; i++)
+			for (int i = 0; i < 100; i++, Thread.Sleep(50))
 			{
+				if (!File.Exists(log))
+					continue;
 				using (FileStream fs = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 				{
 					fs.Seek(start, SeekOrigin.Begin);
@@ -63,7 +65,6 @@ namespace QuavoLix.Tests.ContextMenu
 					if (line != null)
 						return line.Substring(line.IndexOf("Params: ") + 8).TrimEnd('\r');
 				}
-				Thread.Sleep(50);
 			}
 			return null;
 		}

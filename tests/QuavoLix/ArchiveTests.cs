@@ -8,6 +8,7 @@ using Xunit;
 
 namespace QuavoLix.Tests.QuavoLix
 {
+	[Collection("Registry")]
 	public class ArchiveTests
 	{
 		readonly string _Dir = TestFiles.NewFolder("archive");

@@ -19,6 +19,7 @@ namespace QuavoLix.Tests.QuavoLix
 	/// The command lines that the right-click menu gives QuavoLix.exe, run through Commands.Run as
 	/// Program runs them (no dialog is reached: folders and passwords are given).
 	/// </summary>
+	[Collection("Registry")]
 	public class CommandTests
 	{
 		readonly string _Dir = TestFiles.NewFolder("commands");

@@ -14,6 +14,7 @@ using Xunit;
 
 namespace QuavoLix.Tests.QuavoLix
 {
+	[Collection("Registry")]
 	public class EngineTests
 	{
 		readonly string _Dir = TestFiles.NewFolder("engine");

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace QuavoLix.Tests.QuavoLix
 {
+	[Collection("Registry")]
 	public class MainWindowTests
 	{
 		[Fact]

@@ -17,7 +17,7 @@ namespace QuavoLix.Tests.QuavoLix
 		static object ReadAfterRestart()
 		{
 			IniFile.Flush();
-			AppDomain domain = AppDomain.CreateDomain("restart", null, AppDomain.CurrentDomain.SetupInformation);
+			AppDomain domain = AppDomain.CreateDomain("restart", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(SettingsTests).Assembly.Location) });
 			try
 			{
 				domain.DoCallBack(() => AppDomain.CurrentDomain.SetData("values", string.Join("|",
