@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.Win32;
 using QuavoLix.Classes;
 using QuavoLix.Classes.Languages;
@@ -12,7 +13,9 @@ namespace QuavoLix.Tests
 	/// <summary>
 	/// The tests that change this machine's settings (QuavoLix.ini, the .zip and .7z associations)
 	/// share the "Registry" collection, which keeps them before its first test and puts them back
-	/// after its last. The tests run in English.
+	/// after its last. The tests run in English. Mono's registry store writes a changed key out on
+	/// a timer 3 s later; waiting for those timers here keeps them from firing while Mono shuts the
+	/// runner down, which aborts the timer thread as it sorts them and fails the run.
 	/// </summary>
 	[CollectionDefinition("Registry")]
 	public class SavedSettings : IDisposable, ICollectionFixture<SavedSettings>
@@ -55,6 +58,7 @@ namespace QuavoLix.Tests
 				using (RegistryKey created = Registry.ClassesRoot.CreateSubKey(key.Key))
 					foreach (KeyValuePair<string, object> value in key.Value)
 						created.SetValue(value.Key, value.Value);
+			Thread.Sleep(4000);
 		}
 	}
 }
