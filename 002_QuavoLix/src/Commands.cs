@@ -38,7 +38,7 @@ namespace QuavoLix
         {
             string[] items = args.Skip(1).ToArray();
             bool extract = args[0].StartsWith("-e") || args[0] == "-ti";
-            try
+            return Catch(args[0], extract, delegate
             {
                 switch (args[0])
                 {
@@ -87,6 +87,19 @@ namespace QuavoLix
                     case "-ti":
                         return ConvertToIso(items[0]);
                 }
+                return null;
+            });
+        }
+
+        /// <summary>
+        /// Runs a command of the menu or the main window; returns its end message, or the message
+        /// of its error.
+        /// </summary>
+        internal static string Catch(string name, bool extract, Func<string> command)
+        {
+            try
+            {
+                return command();
             }
             catch (BadPasswordException)
             {
@@ -106,10 +119,9 @@ namespace QuavoLix
             }
             catch (Exception ex)
             {
-                Log.Append("{0}: {1}", args[0], ex);
+                Log.Append("{0}: {1}", name, ex);
                 return Language.Get(extract ? LangKeys.MSG_OPERATION_ERROR_EXTRACT : LangKeys.MSG_OPERATION_ERROR_COMPRESS);
             }
-            return null;
         }
 
         /// <summary>
@@ -124,19 +136,19 @@ namespace QuavoLix
         #region Extract
 
         /// <summary>
-        /// Extracts the archive into the folder once CheckFolderForExtract allows it; returns null
-        /// when the user stopped it.
+        /// Extracts the archive (the entries of the indexes, when given) into the folder once
+        /// CheckFolderForExtract allows it; returns null when the user stopped it.
         /// </summary>
-        internal static string Extract(string archive, string folder)
+        internal static string Extract(string archive, string folder, int[] indexes = null)
         {
             string file;
             OperationFormat format = Open(archive, out file);
             if (!UzDirectory.CheckFolderForExtract(ref folder, LongPath.Path.GetFileNameWithoutExtension(archive, true)))
                 return null;
-            string password = AskPassword(file, format);
+            string password = AskPassword(file, format, indexes);
             if (password == "")
                 return null;
-            ProgressWindow.Run(Language.Get(LangKeys.PROGRESS_EXTRACTING), progress => ExtractTo(file, format, folder, password, progress));
+            ProgressWindow.Run(Language.Get(LangKeys.PROGRESS_EXTRACTING), progress => ExtractTo(file, format, folder, password, progress, indexes));
             return Language.Get(LangKeys.PROGRESS_EXTRACTION_FINISHED);
         }
 
@@ -166,9 +178,10 @@ namespace QuavoLix
         }
 
         /// <summary>
-        /// Null when no entry is encrypted; else the password typed ("" for Cancel).
+        /// Null when no entry (of the indexes, when given) is encrypted; else the password typed
+        /// ("" for Cancel).
         /// </summary>
-        static string AskPassword(string file, OperationFormat format)
+        static string AskPassword(string file, OperationFormat format, int[] indexes = null)
         {
             if (format == OperationFormat.Bzip2)
                 return null;
@@ -176,7 +189,7 @@ namespace QuavoLix
             {
                 try
                 {
-                    if (!extractor.ArchiveFileData.Any(f => f.Encrypted))
+                    if (!extractor.ArchiveFileData.Any(f => f.Encrypted && (indexes == null || indexes.Contains(f.Index))))
                         return null;
                 }
                 catch (CryptographicException)
@@ -188,10 +201,11 @@ namespace QuavoLix
         }
 
         /// <summary>
-        /// Writes the archive's entries under the folder: bz2 through UzBz2, the rest through
-        /// 7-Zip; a wrong password throws BadPasswordException.
+        /// Writes the archive's entries (those of the indexes, when given) under the folder: bz2
+        /// whole through UzBz2, the rest through 7-Zip; a wrong password throws
+        /// BadPasswordException.
         /// </summary>
-        internal static void ExtractTo(string file, OperationFormat format, string folder, string password, Action<int> progress)
+        internal static void ExtractTo(string file, OperationFormat format, string folder, string password, Action<int> progress, int[] indexes = null)
         {
             if (format == OperationFormat.Bzip2)
             {
@@ -204,7 +218,10 @@ namespace QuavoLix
                 using (SevenZipExtractor extractor = new SevenZipExtractor(file, password))
                 {
                     extractor.Extracting += (s, e) => progress(e.PercentDone);
-                    extractor.ExtractArchive(folder);
+                    if (indexes == null)
+                        extractor.ExtractArchive(folder);
+                    else
+                        extractor.ExtractFiles(folder, indexes);
                 }
             }
             catch (CryptographicException ex)

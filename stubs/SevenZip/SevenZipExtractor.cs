@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using CryptographicException = System.Security.Cryptography.CryptographicException;
 using System.Text;
 using DiscUtils.Iso9660;
@@ -165,6 +166,16 @@ namespace SevenZip
 		/// </summary>
 		public void ExtractArchive(string directory)
 		{
+			ExtractFiles(directory, null);
+		}
+
+		/// <summary>
+		/// Writes the entries of the indexes (all of them for null) under the directory, keeping
+		/// the entries' folders.
+		/// </summary>
+		public void ExtractFiles(string directory, params int[] indexes)
+		{
+			Func<int, bool> wanted = index => indexes == null || Array.IndexOf(indexes, index) >= 0;
 			Directory.CreateDirectory(directory);
 			switch (Format)
 			{
@@ -173,36 +184,42 @@ namespace SevenZip
 					// Only gzip stores the unpacked size, so only gzip reports progress.
 					ArchiveFileInfo inner = Inner();
 					_Stream.Position = 0;
-					using (Stream input = Format == InArchiveFormat.GZip ? new GZipStream(_Stream, CompressionMode.Decompress, true) : (Stream)new XZStream(_Stream))
-						Write(input, Path.Combine(directory, inner.FileName), (long)inner.Size, 0);
+					if (wanted(0))
+						using (Stream input = Format == InArchiveFormat.GZip ? new GZipStream(_Stream, CompressionMode.Decompress, true) : (Stream)new XZStream(_Stream))
+							Write(input, Path.Combine(directory, inner.FileName), (long)inner.Size, 0);
 					break;
 				case InArchiveFormat.Iso:
 					long total = 0, done = 0;
 					foreach (ArchiveFileInfo entry in ArchiveFileData)
-						total += (long)entry.Size;
+						if (wanted(entry.Index))
+							total += (long)entry.Size;
 					_Stream.Position = 0;
+					int i = 0;
 					using (CDReader reader = new CDReader(_Stream, true))
 					{
 						foreach (string dir in reader.GetDirectories("", "*.*", SearchOption.AllDirectories))
-							Directory.CreateDirectory(Path.Combine(directory, dir.Trim('\\').Replace('\\', '/')));
+							if (wanted(i++))
+								Directory.CreateDirectory(Path.Combine(directory, dir.Trim('\\').Replace('\\', '/')));
 						foreach (string file in reader.GetFiles("", "*.*", SearchOption.AllDirectories))
-							using (Stream entry = reader.OpenFile(file, FileMode.Open))
-								done += Write(entry, Path.Combine(directory, IsoEntry(reader, file, false, 0).FileName.Replace('\\', '/')), total, done);
+							if (wanted(i++))
+								using (Stream entry = reader.OpenFile(file, FileMode.Open))
+									done += Write(entry, Path.Combine(directory, IsoEntry(reader, file, false, 0).FileName.Replace('\\', '/')), total, done);
 					}
 					break;
 				default:
-					ExtractEntries(directory);
+					ExtractEntries(directory, wanted);
 					break;
 			}
 		}
 
-		void ExtractEntries(string directory)
+		void ExtractEntries(string directory, Func<int, bool> wanted)
 		{
 			_Stream.Position = 0;
 			using (IArchive archive = OpenArchive())
 			{
-				long total = archive.TotalUncompressSize, done = 0;
-				foreach (IArchiveEntry entry in archive.Entries)
+				List<IArchiveEntry> entries = archive.Entries.Where((e, i) => wanted(i)).ToList();
+				long total = entries.Sum(e => e.Size), done = 0;
+				foreach (IArchiveEntry entry in entries)
 				{
 					string path = Path.Combine(directory, entry.Key.Replace('\\', '/').TrimEnd('/'));
 					if (entry.IsDirectory)
@@ -310,10 +327,25 @@ namespace SevenZip
 					LastAccessTime = entry.LastAccessedTime ?? DateTime.MinValue,
 					Attributes = Attributes(entry),
 					Encrypted = entry.IsEncrypted,
-					EncryptionMethod = entry.CompressionType == CompressionType.None ? "Store" : entry.CompressionType.ToString()
+					EncryptionMethod = Method(entry)
 				});
 			}
 			return list;
+		}
+
+		/// <summary>
+		/// The entry's method; "" for one that SharpCompress does not name (a 7z entry behind AES).
+		/// </summary>
+		static string Method(IArchiveEntry entry)
+		{
+			try
+			{
+				return entry.CompressionType == CompressionType.None ? "Store" : entry.CompressionType.ToString();
+			}
+			catch (NotImplementedException)
+			{
+				return "";
+			}
 		}
 
 		/// <summary>

@@ -187,13 +187,11 @@ namespace QuavoLix.Classes {
         internal void RenameVirtualChild(UzTreeNode node, string newName) {
             if(node == null || String.IsNullOrEmpty(newName)) return;
             string name = node.Name;
-            // The node is re-keyed in its parent's dictionary under the new name; root nodes are
-            // renamed but keep their old key.
+            // The node is re-keyed under the new name in its parent's dictionary, or the root's.
             node.Rename(newName);
-            if(node.Parent != null) {
-                node.Parent.Children._Tree.Remove(name);
-                node.Parent.Children._Tree.Add(newName, node);
-            }
+            Dictionary<string, UzTreeNode> tree = node.Parent == null ? _Tree : node.Parent.Children._Tree;
+            tree.Remove(name);
+            tree.Add(newName, node);
         }
         internal void AddVirtualNewFolder(string folderName, string basePath) {
             string basePathAux = String.IsNullOrEmpty(basePath) ? null : basePath;
@@ -246,11 +244,12 @@ namespace QuavoLix.Classes {
             }
         }
         /// <summary>
-        /// Recomputes parentNode's totals from this level's nodes, with each folder counted as
-        /// itself plus its subfolders, then repeats at each level up to the root.
+        /// Recomputes parentNode's totals from this level's nodes (zero when none is left), with
+        /// each folder counted as itself plus its subfolders, then repeats at each level up to the
+        /// root.
         /// </summary>
         internal void RefreshChildrenInfo(UzTreeNode parentNode) {
-            if(_Tree.Count > 0 && parentNode != null) {
+            if(parentNode != null) {
                 int files = 0, folders = 0;
                 ulong fileSize = 0, filePackedSize = 0;
 

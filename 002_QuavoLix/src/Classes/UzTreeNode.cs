@@ -198,8 +198,14 @@ namespace QuavoLix.Classes
         {
             this.Name = name;
             // Only the last segment of Path is replaced and the parent folder part is kept, so
-            // "docs/a.txt" renamed to "b.txt" becomes "docs/b.txt".
+            // "docs/a.txt" renamed to "b.txt" becomes "docs/b.txt"; the paths below a folder
+            // follow.
             this.Path = LongPathUtils.LongPath.Path.Combine(LongPathUtils.LongPath.Path.GetDirectoryName(this.Path, true), name, true);
+            foreach (UzTreeNode child in this.Children)
+            {
+                child.Path = LongPathUtils.LongPath.Path.Combine(this.Path, child.Name, true);
+                child.Rename(child.Name);
+            }
         }
 
         /// <summary>

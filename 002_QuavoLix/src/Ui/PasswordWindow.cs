@@ -5,15 +5,16 @@ using QuavoLix.Classes.Languages;
 namespace QuavoLix
 {
     /// <summary>
-    /// Asks the password of an encrypted archive.
+    /// Asks the password of an encrypted archive, or another line such as a new folder's name.
     /// </summary>
     internal class PasswordWindow : Form
     {
-        private readonly TextBox _Password = new TextBox { UseSystemPasswordChar = true, Dock = DockStyle.Top };
+        private readonly TextBox _Password = new TextBox { Dock = DockStyle.Top };
 
-        private PasswordWindow()
+        private PasswordWindow(string title, string label, bool hidden)
         {
-            Text = "QuavoLix";
+            Text = title;
+            _Password.UseSystemPasswordChar = hidden;
             ClientSize = new Size(300, 80);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
@@ -23,7 +24,7 @@ namespace QuavoLix
             Button ok = new Button { Text = Language.Get(LangKeys.BTN_OK), DialogResult = DialogResult.OK };
             buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(_Password);
-            Controls.Add(new Label { Text = Language.Get(LangKeys.COMMON_INSERT_PWD, ":"), Dock = DockStyle.Top });
+            Controls.Add(new Label { Text = label, Dock = DockStyle.Top });
             Controls.Add(buttons);
             AcceptButton = ok;
             CancelButton = cancel;
@@ -34,7 +35,15 @@ namespace QuavoLix
         /// </summary>
         internal static string Ask()
         {
-            using (PasswordWindow window = new PasswordWindow())
+            return Ask("QuavoLix", Language.Get(LangKeys.COMMON_INSERT_PWD, ":"), true);
+        }
+
+        /// <summary>
+        /// The line typed, "" for Cancel.
+        /// </summary>
+        internal static string Ask(string title, string label, bool hidden)
+        {
+            using (PasswordWindow window = new PasswordWindow(title, label, hidden))
                 return window.ShowDialog() == DialogResult.OK ? window._Password.Text : "";
         }
     }
