@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 using QuavoLix.Classes;
 using QuavoLix.Classes.Languages;
+using QuavoLix.Classes.UzCompressorValues;
 using Xunit;
 
 namespace QuavoLix.Tests.QuavoLix
@@ -80,6 +82,53 @@ namespace QuavoLix.Tests.QuavoLix
 			Assert.Null(Registry.ClassesRoot.OpenSubKey("QuavoLix.qlxd"));
 			Assert.True(UzConfig.GetAssociation(".qlxe", true));
 			Assert.False(UzConfig.GetAssociation(".qlxd", true));
+		}
+
+		[Fact]
+		public void OptionsWindow_OkSavesValuesAndChangedAssociations()
+		{
+			string log = Path.Combine(Path.GetTempPath(), "QuavoLix.log");
+			long start = File.Exists(log) ? new FileInfo(log).Length : 0;
+			string folder = TestFiles.NewFolder("options");
+			string current = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = Path.GetDirectoryName(typeof(SettingsTests).Assembly.Location);
+			try
+			{
+				bool zip, sevenZip;
+				using (OptionsWindow window = new OptionsWindow())
+				{
+					zip = window.Associations[".zip"].Checked;
+					sevenZip = window.Associations[".7z"].Checked;
+					window.Lang.SelectedIndex = 1;
+					window.Folder.Text = folder;
+					window.Format.SelectedIndex = 1;
+					Assert.Equal(new AtZip().CompressionLevels(), window.Level.Items.Cast<string>());
+					window.Level.SelectedIndex = 1;
+					window.Method.SelectedIndex = 1;
+					window.Associations[".zip"].Checked = !zip;
+					window.Associations[".7z"].Checked = !sevenZip;
+					window.Save();
+				}
+				IniFile.Flush();
+				string ini = File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "QuavoLix", "QuavoLix.ini"));
+				foreach (string line in new[] { "Language=Ita", "CPATH=" + folder, "DCFI=1", "DCLI=1", "DCMI=1" })
+					Assert.Contains(line, ini);
+				Assert.Equal(AvailableLanguages.Ita, UzConfig.Language);
+				Assert.Equal("Annulla", Language.Get(LangKeys.BTN_CANCEL));
+				Assert.Equal(folder, UzConfig.DefaultCompressionPath);
+
+				using (FileStream fs = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+				{
+					fs.Seek(start, SeekOrigin.Begin);
+					Assert.Contains(string.Format("Main params '/rrr,.7z:{0},.zip:{1}'", !sevenZip, !zip), new StreamReader(fs).ReadToEnd());
+				}
+				Assert.Equal(!zip, UzConfig.GetAssociation(".zip", true));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = current;
+				UzConfig.Language = AvailableLanguages.Eng;
+			}
 		}
 
 		[Fact]

@@ -97,8 +97,8 @@ namespace QuavoLix
         }
 
         /// <summary>
-        /// File (new, open, exit) and Actions: Extract on an archive listed, the staging commands
-        /// on a new archive.
+        /// File (new, open, exit), Actions (Extract on an archive listed, the staging commands on a
+        /// new archive) and Options.
         /// </summary>
         private MenuStrip Menus()
         {
@@ -121,7 +121,9 @@ namespace QuavoLix
                 foreach (ToolStripItem item in actions.DropDownItems)
                     item.Enabled = item == extract ? _ArchivePath != null : _ArchivePath == null && _Tree != null;
             };
-            menu.Items.AddRange(new ToolStripItem[] { file, actions });
+            ToolStripMenuItem options = new ToolStripMenuItem(Language.Get(LangKeys.MNU_OPTIONS));
+            options.DropDownItems.Add(Language.Get(LangKeys.MNU_OPTIONS_GENERAL), null, delegate { OptionsWindow.Ask(); });
+            menu.Items.AddRange(new ToolStripItem[] { file, actions, options });
             MainMenuStrip = menu;
             return menu;
         }

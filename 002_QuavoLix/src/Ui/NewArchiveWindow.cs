@@ -63,20 +63,20 @@ namespace QuavoLix
             get { return (AtBase)Format.SelectedItem; }
         }
 
-        private static ComboBox List(object[] items)
+        internal static ComboBox List(object[] items)
         {
             ComboBox list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
             list.Items.AddRange(items);
             return list;
         }
 
-        private static void Row(TableLayoutPanel table, LangKeys label, Control control)
+        internal static void Row(TableLayoutPanel table, LangKeys label, Control control)
         {
             table.Controls.Add(new Label { Text = Language.Get(label, ":"), Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft });
             table.Controls.Add(control);
         }
 
-        private static void Fill(ComboBox list, string[] items, int selected)
+        internal static void Fill(ComboBox list, string[] items, int selected)
         {
             list.Items.Clear();
             list.Items.AddRange(items);
