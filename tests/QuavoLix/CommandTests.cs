@@ -24,11 +24,6 @@ namespace QuavoLix.Tests.QuavoLix
 	{
 		readonly string _Dir = TestFiles.NewFolder("commands");
 
-		static string[] Files(string dir)
-		{
-			return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f).ToArray();
-		}
-
 		static string[] Entries(string archive)
 		{
 			using (SevenZipExtractor extractor = new SevenZipExtractor(archive))
@@ -43,15 +38,15 @@ namespace QuavoLix.Tests.QuavoLix
 			string here = Path.Combine(_Dir, "here");
 
 			Assert.Equal(Language.Get(LangKeys.PROGRESS_EXTRACTION_FINISHED), Commands.Run(new[] { "-eh", here, tar }));
-			Assert.Equal(new[] { "one.txt", "two/three.txt" }, Files(here));
+			Assert.Equal(new[] { "one.txt", "two/three.txt" }, TestFiles.Files(here));
 			Assert.Equal(TestFiles.Numbers(300), File.ReadAllText(Path.Combine(here, "two/three.txt")));
 
 			// As the menu writes it: the folder with '/', then '\' and the new folder's name.
 			Commands.Run(new[] { "-ein", _Dir + "\\t", tar });
-			Assert.Equal(new[] { "one.txt", "two/three.txt" }, Files(Path.Combine(_Dir, "t")));
+			Assert.Equal(new[] { "one.txt", "two/three.txt" }, TestFiles.Files(Path.Combine(_Dir, "t")));
 
 			Assert.Equal(Language.Get(LangKeys.PROGRESS_EXTRACTION_FINISHED), Commands.Run(new[] { "-ea", tar, gz }));
-			Assert.Equal(new[] { "data.tar" }, Files(Path.Combine(_Dir, "data")));
+			Assert.Equal(new[] { "data.tar" }, TestFiles.Files(Path.Combine(_Dir, "data")));
 		}
 
 		[Fact]

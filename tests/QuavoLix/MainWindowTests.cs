@@ -53,11 +53,6 @@ namespace QuavoLix.Tests.QuavoLix
 			return Rows(window).Single(r => r.Name == name);
 		}
 
-		static string[] Files(string dir)
-		{
-			return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f).ToArray();
-		}
-
 		[Fact]
 		public void OpensArchive_ListsRootThenFolder()
 		{
@@ -87,12 +82,12 @@ namespace QuavoLix.Tests.QuavoLix
 				// The zip has no entry for docs/sub: that folder brings no index of its own.
 				Select(window, "docs");
 				Assert.Equal(Language.Get(LangKeys.PROGRESS_EXTRACTION_FINISHED), window.Extract(Path.Combine(_Dir, "one")));
-				Assert.Equal(new[] { "docs/numbers.txt", "docs/sub/deep.txt" }, Files(Path.Combine(_Dir, "one")));
+				Assert.Equal(new[] { "docs/numbers.txt", "docs/sub/deep.txt" }, TestFiles.Files(Path.Combine(_Dir, "one")));
 				Assert.Equal(TestFiles.Numbers(2000), File.ReadAllText(Path.Combine(_Dir, "one", "docs", "numbers.txt")));
 
 				Select(window, "readme.txt");
 				window.Extract(Path.Combine(_Dir, "two"));
-				Assert.Equal(new[] { "readme.txt" }, Files(Path.Combine(_Dir, "two")));
+				Assert.Equal(new[] { "readme.txt" }, TestFiles.Files(Path.Combine(_Dir, "two")));
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using DiscUtils.Iso9660;
 using ICSharpCode.SharpZipLib.GZip;
@@ -83,6 +84,14 @@ namespace QuavoLix.Tests.QuavoLix
 			builder.AddFile("TOP.TXT", Encoding.ASCII.GetBytes(Numbers(100)));
 			builder.Build(path);
 			return path;
+		}
+
+		/// <summary>
+		/// The files under dir, by their paths from there.
+		/// </summary>
+		internal static string[] Files(string dir)
+		{
+			return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f).ToArray();
 		}
 
 		internal static string Text(string dir, string name, string text)

@@ -39,14 +39,8 @@ namespace QuavoLix
             Row(table, LangKeys.COMMON_COMPRESSION_METHOD, Method);
             Row(table, LangKeys.COMMON_ENCRYPTION_METHOD, Encryption);
             Row(table, LangKeys.COMMON_INSERT_PWD, Password);
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            Button cancel = new Button { Text = Language.Get(LangKeys.BTN_CANCEL), DialogResult = DialogResult.Cancel };
-            Button ok = new Button { Text = Language.Get(LangKeys.BTN_OK), DialogResult = DialogResult.OK };
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(table);
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            Buttons(this);
 
             string folder = string.IsNullOrEmpty(UzConfig.DefaultCompressionPath) ? LongPath.Path.GetDirectoryName(items[0], true) : UzConfig.DefaultCompressionPath;
             Format.SelectedIndexChanged += delegate { ShowFormat(items); };
@@ -61,6 +55,21 @@ namespace QuavoLix
         internal AtBase Selected
         {
             get { return (AtBase)Format.SelectedItem; }
+        }
+
+        /// <summary>
+        /// Docks the OK and Cancel row at the bottom of the window, as its accept and cancel
+        /// buttons.
+        /// </summary>
+        internal static void Buttons(Form window)
+        {
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
+            Button cancel = new Button { Text = Language.Get(LangKeys.BTN_CANCEL), DialogResult = DialogResult.Cancel };
+            Button ok = new Button { Text = Language.Get(LangKeys.BTN_OK), DialogResult = DialogResult.OK };
+            buttons.Controls.AddRange(new Control[] { cancel, ok });
+            window.Controls.Add(buttons);
+            window.AcceptButton = ok;
+            window.CancelButton = cancel;
         }
 
         internal static ComboBox List(object[] items)

@@ -61,15 +61,9 @@ namespace QuavoLix
             GroupBox associations = new GroupBox { Text = Language.Get(LangKeys.OPTIONS_FILE_ASSOCIATIONS), Dock = DockStyle.Fill };
             associations.Controls.Add(boxes);
 
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            Button cancel = new Button { Text = Language.Get(LangKeys.BTN_CANCEL), DialogResult = DialogResult.Cancel };
-            Button ok = new Button { Text = Language.Get(LangKeys.BTN_OK), DialogResult = DialogResult.OK };
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(associations);
             Controls.Add(general);
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            NewArchiveWindow.Buttons(this);
 
             Lang.SelectedIndex = UzConfig.Language == AvailableLanguages.Ita ? 1 : 0;
             Format.SelectedIndexChanged += delegate { FillLists(Selected.DefaultCompressionLevelIndex(), Selected.DefaultCompressionMethodsIndex()); };

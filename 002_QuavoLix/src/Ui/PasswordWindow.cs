@@ -19,15 +19,9 @@ namespace QuavoLix
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = MinimizeBox = false;
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 32 };
-            Button cancel = new Button { Text = Language.Get(LangKeys.BTN_CANCEL), DialogResult = DialogResult.Cancel };
-            Button ok = new Button { Text = Language.Get(LangKeys.BTN_OK), DialogResult = DialogResult.OK };
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(_Password);
             Controls.Add(new Label { Text = label, Dock = DockStyle.Top });
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            NewArchiveWindow.Buttons(this);
         }
 
         /// <summary>
