@@ -137,15 +137,16 @@ namespace QuavoLix
 
         /// <summary>
         /// Extracts the archive (the entries of the indexes, when given) into the folder once
-        /// CheckFolderForExtract allows it; returns null when the user stopped it.
+        /// CheckFolderForExtract allows it, with the password given or else asked when needed;
+        /// returns null when the user stopped it.
         /// </summary>
-        internal static string Extract(string archive, string folder, int[] indexes = null)
+        internal static string Extract(string archive, string folder, int[] indexes = null, string password = null)
         {
             string file;
             OperationFormat format = Open(archive, out file);
             if (!UzDirectory.CheckFolderForExtract(ref folder, LongPath.Path.GetFileNameWithoutExtension(archive, true)))
                 return null;
-            string password = AskPassword(file, format, indexes);
+            password = password ?? AskPassword(file, format, indexes);
             if (password == "")
                 return null;
             ProgressWindow.Run(Language.Get(LangKeys.PROGRESS_EXTRACTING), progress => ExtractTo(file, format, folder, password, progress, indexes));

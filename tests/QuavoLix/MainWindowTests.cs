@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using QuavoLix.Classes;
 using QuavoLix.Classes.Languages;
+using QuavoLix.Classes.UzCompressorValues;
 using QuavoLix.Ui.Controls;
 using SevenZip;
 using Xunit;
@@ -29,6 +30,11 @@ namespace QuavoLix.Tests.QuavoLix
 		{
 			MainWindow window = new MainWindow(archive);
 			window.Show();
+			return Listed(window);
+		}
+
+		static MainWindow Listed(MainWindow window)
+		{
 			for (int i = 0; i < 200 && Rows(window).Count == 0; i++)
 			{
 				Application.DoEvents();
@@ -71,6 +77,22 @@ namespace QuavoLix.Tests.QuavoLix
 				Assert.True((grid.DataSource as List<GridRow>)[0].IsDotDot);
 				window.OpenRow(0);
 				Assert.Equal("docs", names()[0]);
+			}
+		}
+
+		[Fact]
+		public void EncryptedNames_OpenWithPasswordOnly()
+		{
+			string archive = Path.Combine(_Dir, "enc.7z");
+			Commands.Compress(archive, new At7z(), 0, UzCompressionMethod.LZMA, 0, "secret", _Dir, new[] { TestFiles.Text(_Dir, "readme.txt", "r") }, p => { });
+			using (MainWindow window = new MainWindow(null))
+			{
+				window.Show();
+				Assert.Null(window.OpenArchive(archive, () => ""));
+				Assert.Equal(Language.Get(LangKeys.MSG_WRONG_PASSWORD), window.OpenArchive(archive, () => "bad"));
+				Assert.Empty(Rows(window));
+				Assert.Null(window.OpenArchive(archive, () => "secret"));
+				Assert.Equal(new[] { "readme.txt" }, Rows(Listed(window)).Select(r => r.Name));
 			}
 		}
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Windows.Forms;
 using QuavoLix.Classes;
 using QuavoLix.Classes.Languages;
@@ -31,6 +32,8 @@ namespace QuavoLix
         private string _ArchivePath;
         private UzTree _Tree;
         private UzTreeNode _Folder;
+        // The password typed to list an archive with encrypted names, for its extraction.
+        private string _Password;
 
         internal static bool WindowActive
         {
@@ -93,7 +96,8 @@ namespace QuavoLix
 
             Activated += delegate { _WindowActive = true; };
             Deactivate += delegate { _WindowActive = false; };
-            Shown += delegate { if (_ArchivePath != null) OpenArchive(_ArchivePath); };
+            // Until it is listed, the archive given is not open: Extract stays off if it fails.
+            Shown += delegate { string path = _ArchivePath; _ArchivePath = null; if (path != null) ShowError(OpenArchive(path, PasswordWindow.Ask)); };
         }
 
         /// <summary>
@@ -138,37 +142,52 @@ namespace QuavoLix
         }
 
         /// <summary>
-        /// Reads the archive's entries and builds its tree in the background, with the grid's wait
-        /// overlay on until the root is listed.
+        /// Reads the archive's entries (asking the password when its names are encrypted) and
+        /// builds its tree in the background, with the grid's wait overlay on until the root is
+        /// listed; returns the error message, null once opened or on Cancel.
         /// </summary>
-        internal void OpenArchive(string path)
+        internal string OpenArchive(string path, Func<string> askPassword)
         {
             string correctFile;
             OperationFormat format = ArchiveTypeGetter.GetFormat(path, out correctFile);
             if (format == OperationFormat.FILE_NOT_EXISTS)
-            {
-                ShowError(Language.Get(LangKeys.MSG_FILE_NOT_EXISTS_ERROR, path));
-                return;
-            }
+                return Language.Get(LangKeys.MSG_FILE_NOT_EXISTS_ERROR, path);
             if (format == OperationFormat.ERROR_SHARE_VIOLATION)
-            {
-                ShowError(Language.Get(LangKeys.MSG_SHARE_VIOLATION_ERROR));
-                return;
-            }
+                return Language.Get(LangKeys.MSG_SHARE_VIOLATION_ERROR);
 
+            Func<string, Dictionary<int, ArchiveFileInfo>> entries = password =>
+            {
+                using (SevenZipExtractor extractor = new SevenZipExtractor(correctFile, password))
+                    return extractor.ArchiveFileData.ToDictionary(f => f.Index);
+            };
             Dictionary<int, ArchiveFileInfo> files;
+            string typed = null;
             try
             {
-                using (SevenZipExtractor extractor = new SevenZipExtractor(correctFile))
-                    files = extractor.ArchiveFileData.ToDictionary(f => f.Index);
+                try
+                {
+                    files = entries(null);
+                }
+                catch (CryptographicException)
+                {
+                    // Encrypted names: nothing can be listed without the password.
+                    typed = askPassword();
+                    if (typed == "")
+                        return null;
+                    files = entries(typed);
+                }
+            }
+            catch (CryptographicException) when (typed != null)
+            {
+                return Language.Get(LangKeys.MSG_WRONG_PASSWORD);
             }
             catch (Exception ex)
             {
                 Log.Append("Open {0}: {1}", correctFile, ex.Message);
-                ShowError(Language.Get(LangKeys.MSG_NO_VALID_ARCHIVE));
-                return;
+                return Language.Get(LangKeys.MSG_NO_VALID_ARCHIVE);
             }
 
+            _Password = typed;
             _ArchivePath = path;
             string name = LongPath.Path.GetFileName(correctFile, true);
             Text = Language.Get(LangKeys.APP_TITLE_2, name);
@@ -188,11 +207,13 @@ namespace QuavoLix
             _Grid.WaitText = name;
             _Grid.Wait = true;
             _Tree.StartLoadAsync(files);
+            return null;
         }
 
         private void ShowError(string message)
         {
-            MessageBox.Show(this, message, Language.Get(LangKeys.APP_TITLE), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            if (message != null)
+                MessageBox.Show(this, message, Language.Get(LangKeys.APP_TITLE), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         private void ShowMessage(string message)
@@ -269,7 +290,7 @@ namespace QuavoLix
             {
                 dialog.Filter = Language.Get(LangKeys.DIALOG_FILTER_ALL_ARCHIVES, "*.7z;*.zip;*.zipx;*.rar;*.tar;*.gz;*.tgz;*.bz2;*.xz;*.iso;*.001") + "|" + Language.Get(LangKeys.DIALOG_FILTER_ALL_FILES, "*.*");
                 if (dialog.ShowDialog(this) == DialogResult.OK)
-                    OpenArchive(dialog.FileName);
+                    ShowError(OpenArchive(dialog.FileName, PasswordWindow.Ask));
             }
         }
 
@@ -293,7 +314,7 @@ namespace QuavoLix
                     indexes.AddRange(node.GetChildrenIndex(false));
                 else
                     indexes.Add(node.File.Index);
-            return Commands.Catch("Extract", true, () => Commands.Extract(_ArchivePath, folder, rows.Count == 0 ? null : indexes.ToArray()));
+            return Commands.Catch("Extract", true, () => Commands.Extract(_ArchivePath, folder, rows.Count == 0 ? null : indexes.ToArray(), _Password));
         }
 
         #endregion
