@@ -246,7 +246,7 @@ namespace QuavoLix.Classes.Languages
                 l[LangKeys.COMMON_COMPRESSION_LEVEL] = "Compression level{0}";
                 l[LangKeys.COMMON_COMPRESSION_METHOD] = "Compression method{0}";
                 l[LangKeys.COMMON_ENCRYPTION_METHOD] = "Encryption method{0}";
-                l[LangKeys.COMMON_FOLDER] = "Fodler";
+                l[LangKeys.COMMON_FOLDER] = "Folder";
                 l[LangKeys.COMMON_UNKNOWN_FILE] = "Unknown file";
                 l[LangKeys.COMMON_UNKNOWN] = "Unknown";
                 l[LangKeys.COMMON_SFX] = "self extractor";
