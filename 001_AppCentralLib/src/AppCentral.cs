@@ -71,12 +71,14 @@ namespace AppCentralLib
 						}
 					} else {
 						Type classType = typeof(BugReport);
-						// Searches from the outermost frame inward and stops at the first method
-						// not declared by BugReport, Log or a type BugReport is assignable from.
-						// If every frame matches, source keeps the innermost frame.
+						// Stops at the first method not declared by BugReport, Log or a type
+						// BugReport is assignable from. The exception's own trace is searched from
+						// its outermost frame inward (where it was caught); the current thread's
+						// from its innermost frame outward (past BugReport, to the reporting caller).
+						bool ownTrace = !string.IsNullOrEmpty (e.StackTrace);
 						for (int i = stackTrace.FrameCount - 1; i >= 0; i--)
 						{
-							source = stackTrace.GetFrame (i).GetMethod ();
+							source = stackTrace.GetFrame (ownTrace ? i : stackTrace.FrameCount - 1 - i).GetMethod ();
 							if (source.DeclaringType != classType
 								&& source.DeclaringType != typeof(Log)
 								&& !classType.IsAssignableFrom (source.DeclaringType))

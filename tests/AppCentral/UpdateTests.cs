@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using AppCentralLib.Update;
+using Microsoft.Win32;
 using Xunit;
 using Central = AppCentralLib.AppCentral;
 
 namespace QuavoLix.Tests.AppCentral
 {
-	[Collection("AppCentral")]
+	[Collection("Registry")]
 	public class UpdateTests : IDisposable
 	{
 		readonly TestService _Service = new TestService();
@@ -144,6 +145,38 @@ namespace QuavoLix.Tests.AppCentral
 			Assert.Equal(0, Stored(Central.Update.GetBaseSettingsKey() + "AppVersion"));
 			Assert.Equal(0, Stored(Central.Update.GetFilesInfoBaseSettingsKey() + "a.txt"));
 			Assert.False(System.IO.File.Exists(Path.Combine(_Folder, "a.txt")));
+		}
+
+		[Fact]
+		public void HttpsService_IsNeverCalledOverHttp()
+		{
+			const string IE = @"Software\Microsoft\Internet Explorer";
+			bool existed = Registry.LocalMachine.OpenSubKey(IE) != null;
+			object version;
+			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(IE))
+			{
+				version = key.GetValue("Version");
+				key.SetValue("Version", "6.0");
+			}
+			try
+			{
+				// The service answers plain http only, so an update can come only through a downgrade.
+				Publish(8, null, File("a.txt", "eight"));
+				Central.Update.BaseUrl = _Service.Url.Replace("http:", "https:");
+				Assert.Equal(UpdateResponse.UpToDate, Central.Update.RunUpdate());
+				Assert.Empty(_Service.Calls);
+			}
+			finally
+			{
+				if (!existed)
+					Registry.LocalMachine.DeleteSubKeyTree(IE);
+				else
+					using (RegistryKey key = Registry.LocalMachine.CreateSubKey(IE))
+						if (version == null)
+							key.DeleteValue("Version");
+						else
+							key.SetValue("Version", version);
+			}
 		}
 
 		[Fact]

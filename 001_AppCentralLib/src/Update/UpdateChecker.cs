@@ -114,8 +114,6 @@ namespace AppCentralLib.Update
 				return new List<UpdateFileInfo>();
 
             IList<UpdateFileInfo> response = new List<UpdateFileInfo>();
-		    if (HwInfo.IsIE6())
-		        content = content.Replace("https", "http");
 			IDictionary<string, object> data = JSONParser.ParseJSON(content);
             if (data != null)
 		    {
@@ -143,9 +141,6 @@ namespace AppCentralLib.Update
 			
 		    string url = AppCentral.Update.BaseUrl;
 
-		    if (HwInfo.IsIE6())
-		        url = url.Replace("https", "http");
-
             var requestParameters = new List<HttpRequestParameter>();
 		    if(acceptBeta)
 				requestParameters.Add(new HttpRequestParameter("j", "{\"type\": \"beta\"}"));
@@ -162,8 +157,6 @@ namespace AppCentralLib.Update
 
 				try
 				{
-					if (HwInfo.IsIE6())
-						content = content.Replace("https", "http");
 					response = new UpdateCheckResponse(JSONParser.ParseJSON(content));
 					if (response.ResponseType != UpdateResponseType.Ok)
 						return response;

@@ -55,19 +55,6 @@ namespace AppCentralLib.Utils
 			return Environment.Is64BitOperatingSystem ? 64u : 32u;
 		}
 
-		/// <summary>
-		/// True where Internet Explorer 6 is the system's browser, which cannot use https.
-		/// </summary>
-		internal static bool IsIE6()
-		{
-			try {
-				using (var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey (@"Software\Microsoft\Internet Explorer"))
-					return key != null && Convert.ToString (key.GetValue ("Version")).StartsWith ("6.");
-			} catch {
-				return false;
-			}
-		}
-
 		internal static string ToJSON()
 		{
 			var json = new JSONCreator ();
