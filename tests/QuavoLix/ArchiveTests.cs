@@ -43,6 +43,12 @@ namespace QuavoLix.Tests.QuavoLix
 			string correctFile;
 			Assert.Equal(OperationFormat.Zip, Format(Path.Combine(_Dir, "v.zip.002"), out correctFile));
 			Assert.Equal(first, correctFile);
+
+			// A name with regex characters is still matched as written.
+			first = TestFiles.Zip(_Dir, "v (1)+.zip.001");
+			File.Copy(first, Path.Combine(_Dir, "v (1)+.zip.002"));
+			Format(Path.Combine(_Dir, "v (1)+.zip.002"), out correctFile);
+			Assert.Equal(first, correctFile);
 		}
 
 		[Fact]
@@ -94,7 +100,10 @@ namespace QuavoLix.Tests.QuavoLix
 			Assert.True(tree.FindNode("secret.txt").File.Encrypted);
 			Assert.Null(tree.FindNode(@"docs\none"));
 			Assert.Equal(2, docs.GetAllChildrenPath().Count);
-			Assert.Equal(new[] { tree.FindNode(@"docs\numbers.txt").File.Index, deep.File.Index }.OrderBy(i => i), docs.GetChildrenIndex(false).OrderBy(i => i));
+			int[] files = { tree.FindNode(@"docs\numbers.txt").File.Index, deep.File.Index };
+			Assert.Equal(files.OrderBy(i => i), docs.GetChildrenIndex(false).OrderBy(i => i));
+			// "docs/sub" has no entry of its own in the archive, so it adds no index.
+			Assert.Equal(files.OrderBy(i => i), docs.GetChildrenIndex().OrderBy(i => i));
 		}
 
 		[Fact]

@@ -70,9 +70,14 @@ namespace QuavoLix.Tests.QuavoLix
 			byte[] png = new byte[4096];
 			new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }.CopyTo(png, 0);
 			File.WriteAllBytes(Path.Combine(_Dir, "p.png"), png);
+			// RIFF, its size, then the form type "AVI " at 8.
+			byte[] avi = new byte[4096];
+			System.Text.Encoding.ASCII.GetBytes("RIFF\xf8\x0f\0\0AVI LIST").CopyTo(avi, 0);
+			File.WriteAllBytes(Path.Combine(_Dir, "v.avi"), avi);
 
 			Assert.Equal(UzCompressionMethod.LZMA, Classificator.GetClassification(Path.Combine(_Dir, "p.exe")));
 			Assert.Equal(UzCompressionMethod.LZMA, Classificator.GetClassification(Path.Combine(_Dir, "p.png")));
+			Assert.Equal(UzCompressionMethod.Deflate64, Classificator.GetClassification(Path.Combine(_Dir, "v.avi")));
 			Assert.Equal(UzCompressionMethod.Store, Classificator.GetClassification(TestFiles.Zip(_Dir)));
 			Assert.Equal(UzCompressionMethod.PPMd, Classificator.GetClassification(TestFiles.Text(_Dir, "t.txt", TestFiles.Numbers(1000))));
 			// "Makefile" starts like an executable ("M"); the tar check at 257 must still be reached.

@@ -22,7 +22,7 @@ namespace QuavoLix.Classes
         internal static readonly string RAR_GENERAL_PATTERN = @"^\.r\d+$|^\.rar$";
         internal static readonly string ZIP_PATTERN = @"^\.z\d+$";
         internal static readonly string ZIP_GENERAL_PATTERN = @"^\.zip$|^\.zipx$|^\.z\d+$";
-        internal static readonly string GZ_PATTERN = @"^\.tgz2$|^\.gz$";
+        internal static readonly string GZ_PATTERN = @"^\.tgz$|^\.gz$";
         internal static readonly string BZ2_PATTERN = @"^\.tbz$|^\.bz2$";
         internal static readonly string FS_GENERAL_PATTERN = @"^\.iso$|^\.udf$";
         #endregion
@@ -93,7 +93,7 @@ namespace QuavoLix.Classes
                         list = new List<string>();
                         foreach (String filename in LongPath.Directory.Enumerate(LongPath.Path.GetDirectoryName(f, true), false, true, false, String.Format("{0}{1}.*", nFile, String.IsNullOrEmpty(lastExt) ? String.Empty : lastExt)))
                         {
-                            if (Regex.IsMatch(LongPath.Path.GetFileName(filename, true), String.Format(@"^{0}{1}\.\d+$", nFile, String.IsNullOrEmpty(lastExt) ? String.Empty : @"\" + lastExt)))
+                            if (Regex.IsMatch(LongPath.Path.GetFileName(filename, true), String.Format(@"^{0}{1}\.\d+$", Regex.Escape(nFile), String.IsNullOrEmpty(lastExt) ? String.Empty : @"\" + lastExt)))
                                 list.Add(filename);
                         }
                         // Name order puts the lowest volume first when the numbers have the same

@@ -77,9 +77,9 @@ namespace QuavoLix.Classes
                      new UzFileInfo
                          {
                              Icon = onssmallIcon ?? Resources.file,
-                             LargeIcon = onssmallIcon ?? Resources.file,
+                             LargeIcon = onslargeIcon ?? Resources.file,
                              SelectedIcon = onssmallSelected ?? Resources.file,
-                             LargeSelectedIcon = onssmallSelected ?? Resources.file,
+                             LargeSelectedIcon = onslargeSelected ?? Resources.file,
                              TypeDescription = onstypeDescr ?? Languages.Language.Get(Languages.LangKeys.COMMON_UNKNOWN_FILE)
                          };
             }

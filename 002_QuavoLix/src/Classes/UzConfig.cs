@@ -61,9 +61,9 @@ namespace QuavoLix.Classes
             set
             {
                 _EmailSended = value;
-                // The stored confirmation value is the current email, not the flag; on load the
-                // flag is true only when both values are non-empty and equal.
-                IniFile.WriteValueAsync("Options", "EmailConfirmed", _Email, _ConfigPath);
+                // The stored confirmation value is the current email (empty when not sent), not the
+                // flag; on load the flag is true only when both values are non-empty and equal.
+                IniFile.WriteValueAsync("Options", "EmailConfirmed", value ? _Email : "", _ConfigPath);
             }
         }
 
@@ -284,9 +284,9 @@ namespace QuavoLix.Classes
                 if (onlyCache) return false;
                 try
                 {
-                    // CreateSubKey creates the extension key when absent; its default value is
-                    // compared with "Quavolix" plus the extension, ignoring case.
-                    using (var rk = Registry.ClassesRoot.CreateSubKey(ext, RegistryKeyPermissionCheck.ReadSubTree))
+                    // A missing extension key or default value throws and gives false; the default
+                    // value is compared with "Quavolix" plus the extension, ignoring case.
+                    using (var rk = Registry.ClassesRoot.OpenSubKey(ext))
                     {
                         var associated = rk.GetValue("").ToString().Equals("Quavolix" + ext, StringComparison.InvariantCultureIgnoreCase);
                         _Associations[ext] = associated.ToString(CultureInfo.InvariantCulture);
@@ -318,18 +318,18 @@ namespace QuavoLix.Classes
                 psi.WindowStyle = ProcessWindowStyle.Hidden;
                 psi.CreateNoWindow = true;
 
-                var process = Process.Start(psi);
-                process.WaitForExit();
+                using (var process = Process.Start(psi))
+                    process.WaitForExit();
 
                 // The cache is updated only after the helper exits without an exception; if
-                // launching throws, the cache keeps its old values.
+                // launching throws, the cache keeps its old values and the caller gets the error.
                 foreach (var association in associations)
                     _Associations[association.Key] = association.Value;
 
             }
             catch
             {
-                ;
+                throw;
             }
 
         }

@@ -265,8 +265,9 @@ namespace QuavoLix.Classes
             foreach (UzTreeNode node in this.Children)
             {
                 // With includeDirectories false, only file indexes are collected, but folders are
-                // still walked. A folder's own index comes before the indexes of its contents.
-                if (includeDirectories || !node.IsDirectory)
+                // still walked. A folder's own index, when it has an archive entry, comes before
+                // the indexes of its contents.
+                if ((includeDirectories && node.HasArchiveFileInfo) || !node.IsDirectory)
                     arrPath.Add(node.File.Index);
 
                 // As with the path collectors, a folder whose ChildrenFiles is zero is not walked.

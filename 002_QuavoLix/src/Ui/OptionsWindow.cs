@@ -83,13 +83,22 @@ namespace QuavoLix
         }
 
         /// <summary>
-        /// Shows the window; OK saves its choices.
+        /// Shows the window; OK saves its choices, and a failure to save them is told.
         /// </summary>
         internal static void Ask()
         {
             using (OptionsWindow window = new OptionsWindow())
                 if (window.ShowDialog() == DialogResult.OK)
-                    window.Save();
+                    try
+                    {
+                        window.Save();
+                    }
+                    catch (System.Exception ex)
+                    {
+                        // The associations could not be handed to QuavoLix.ContextMenu.exe.
+                        Log.Append("Options: {0}", ex);
+                        MessageBox.Show(Language.Get(LangKeys.MSG_GENERIC_ERROR), Language.Get(LangKeys.APP_TITLE), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
         }
 
         /// <summary>

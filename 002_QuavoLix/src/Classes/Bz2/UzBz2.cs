@@ -177,11 +177,11 @@ namespace QuavoLix.Classes.Bz2
                     if (null != FileProgression && nextEventFireTime.AddMilliseconds(500) < DateTime.Now)
                     {
                         // Whole percent of the source read so far. For example, 3 MiB read of a 10
-                        // MiB file gives 30.
-                        int percent = (int)Math.Floor((totalBytesReaded * 100) / (double)file.Length);
+                        // MiB file gives 30; an empty file is read whole at once.
+                        int percent = file.Length == 0 ? 100 : (int)Math.Floor((totalBytesReaded * 100) / (double)file.Length);
                         // Covers every read since the last event, as BytesDelta does. For
                         // example, 1 MiB read of a 4 MiB file since then gives 25.
-                        double pDelta = Math.Round((blockBytesReaded * 100) / (double)file.Length, 2);
+                        double pDelta = file.Length == 0 ? 100 : Math.Round((blockBytesReaded * 100) / (double)file.Length, 2);
                         FileProgression(this, new FileProgressEventArgs(file, totalBytesReaded, blockBytesReaded, percent, pDelta));
                         nextEventFireTime = DateTime.Now;
                         blockBytesReaded = 0;

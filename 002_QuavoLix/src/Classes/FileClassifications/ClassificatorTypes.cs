@@ -368,12 +368,12 @@ namespace QuavoLix.Classes.FileClassifications
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "070707"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "070701"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "070702"),
-                                                                    new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "\\0\\ \\ \\ \\ \\ \\ \\ \\ \\ \\ \\ \\0\\0"),
+                                                                    new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "\0           \0\0"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "=-ah"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "LZIP"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "**ACE**"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "RZIP"),
-                                                                    new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "BH\\5\\7"),
+                                                                    new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "BH\u0005\u0007"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "GCAX"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "KGB_arch"),
                                                                     new ClassificatorCompareActionEntry(ClassificatorCompareActionEntry.Type.Ascii, "SIT!"),
@@ -472,7 +472,7 @@ namespace QuavoLix.Classes.FileClassifications
                     Actions =
                     {
                         new ClassificatorSeekAction(2), 
-                        ClassificatorCompareAction.FromMultiAsciiString("-lh\\40-", "-lhd-", "-lh2-", "-lh3-", "-lh4-", "-lh5-", "-lh6-", "-lh7-")
+                        ClassificatorCompareAction.FromMultiAsciiString("-lh -", "-lhd-", "-lh2-", "-lh3-", "-lh4-", "-lh5-", "-lh6-", "-lh7-")
                     }
                 };
                 return ct;
@@ -522,7 +522,7 @@ namespace QuavoLix.Classes.FileClassifications
             {
                 // RIFF containers share a first compare. Only the text after the seek to 8
                 // separates this type from Wav, VideoAvi, CorelDrawImage2 and AnimatedCursor.
-                var ct = new ClassificatorType("Video3gp", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None)
+                var ct = new ClassificatorType("AudioCda", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None)
                 {
                     Actions =
                     {
@@ -635,12 +635,12 @@ namespace QuavoLix.Classes.FileClassifications
         {
             get
             {
-                var ct = new ClassificatorType("Video3gp", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None)
+                var ct = new ClassificatorType("VideoAvi", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None)
                 {
                     Actions =
                     {
                         ClassificatorCompareAction.FromAsciiString("RIFF"), 
-                        new ClassificatorSeekAction(4),
+                        new ClassificatorSeekAction(8),
                         ClassificatorCompareAction.FromAsciiString("AVI LIST")
                     }
                 };
@@ -764,9 +764,7 @@ namespace QuavoLix.Classes.FileClassifications
         {
             get
             {
-                // The display name "Ogg" is shared with VideoOgg even though the signature here is
-                // ".RMF".
-                var ct = new ClassificatorType("Ogg", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None) { Actions = { ClassificatorCompareAction.FromAsciiString(".RMF") } };
+                var ct = new ClassificatorType("RealMedia", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None) { Actions = { ClassificatorCompareAction.FromAsciiString(".RMF") } };
                 return ct;
             }
         }
@@ -1151,9 +1149,7 @@ namespace QuavoLix.Classes.FileClassifications
         {
             get
             {
-                // The display name "ImageFits" is shared with the ImageFits property although the
-                // signature is different.
-                var ct = new ClassificatorType("ImageFits", ClassificatorGroup.Images, UzCompressorValues.UzCompressionMethod.None) { Actions = { ClassificatorCompareAction.FromHexString("49491A00000048454150434344520200") } };
+                var ct = new ClassificatorType("ImageCrw", ClassificatorGroup.Images, UzCompressorValues.UzCompressionMethod.None) { Actions = { ClassificatorCompareAction.FromHexString("49491A00000048454150434344520200") } };
                 return ct;
             }
         }

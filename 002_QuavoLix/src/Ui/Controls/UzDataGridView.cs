@@ -43,11 +43,13 @@ namespace QuavoLix.Ui.Controls
                         {
                             // A minimized or collapsed grid has zero width or height, and a Bitmap
                             // cannot be built at that size; then no snapshot is taken and OnPaint
-                            // falls back to normal painting.
+                            // falls back to normal painting. The snapshot is kept only once drawn, so
+                            // the grid paints itself normally into it.
                             if (this.Width > 0 && this.Height > 0)
                             {
-                                _Shot = new Bitmap(this.Width, this.Height);
-                                DrawControlToBitmap(this, _Shot, new Rectangle(0, 0, this.Width, this.Height));
+                                Bitmap shot = new Bitmap(this.Width, this.Height);
+                                DrawControlToBitmap(this, shot, new Rectangle(0, 0, this.Width, this.Height));
+                                _Shot = shot;
                             }
                         };
 

@@ -86,12 +86,13 @@ namespace QuavoLix.Classes.FileClassifications.Actions
                 if (_MaxSearchLenght == 0)
                     return false;
 
-                // The buffer always has the full search length; bytes past the end of the file
-                // stay zero and are still searched.
+                // Only the bytes read are searched, so a file shorter than the search length
+                // is not matched against zero padding.
                 byte[] allBytes = new byte[_MaxSearchLenght];
                 int count = stream.Read(allBytes, 0, allBytes.Length);
                 if (count == 0)
                     return false;
+                Array.Resize(ref allBytes, count);
 
                 //we allways search lower case
                 string content = Encoding.ASCII.GetString(allBytes).ToLowerInvariant();
@@ -141,6 +142,7 @@ namespace QuavoLix.Classes.FileClassifications.Actions
                 int count = stream.Read(allBytes, 0, allBytes.Length);
                 if (count == 0)
                     return false;
+                Array.Resize(ref allBytes, count);
 
                 List<byte[]> searchBytes = new List<byte[]>(_Bytes);
 
