@@ -15,6 +15,8 @@ namespace QuavoLix.ContextMenu
 {
 	public partial class ContextMenuHandler : IContextMenu, IShellExtInit
 	{
+		static IntPtr _MenuIcon;
+
 		int IContextMenu.QueryContextMenu(IntPtr hMenu, uint iMenu, uint idCmdFirst, uint idCmdLast, ContextMenuFlag uFlags)
 		{
 			uint idCmd = 0;
@@ -41,9 +43,11 @@ namespace QuavoLix.ContextMenu
 						g.Clear(SystemColors.Menu);
 						g.DrawIcon(Resources.favicon, new Rectangle(0, 0, iconSize.Width, iconSize.Height));
 					}
-					// The same HBITMAP is attached to every item. It is never freed here, because
-					// the menu keeps using it after this method returns.
-					IntPtr menuIcon = b.GetHbitmap();
+					// The same HBITMAP is attached to every item of every menu. It is made once and
+					// kept, because the menus keep using it after this method returns.
+					if (_MenuIcon == IntPtr.Zero)
+						_MenuIcon = b.GetHbitmap();
+					IntPtr menuIcon = _MenuIcon;
 					switch (entryType)
 					{
 						case SelectedTypes.Files:
@@ -186,8 +190,10 @@ namespace QuavoLix.ContextMenu
 				uint cmd = 0;
 				try
 				{
-					// A non-zero high word means cmi.verb is a string verb. LowWord then yields an
-					// offset that the ContainsKey check below usually rejects.
+					// A non-zero high word means cmi.verb points to a string verb, which names no
+					// command here; otherwise its low word is the command offset.
+					if (((long)cmi.verb >> 16) != 0)
+						return;
 					cmd = (uint)DllImports.LowWord((int)cmi.verb);
 				}
 				catch

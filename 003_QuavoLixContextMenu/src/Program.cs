@@ -105,20 +105,21 @@ namespace QuavoLix.ContextMenu
 									if (Array.IndexOf(hCU_ext.GetSubKeyNames(), "UserChoice") > -1)
 									{
 										// Without force, a UserChoice is removed only when its
-										// ProgID is "QuavoLix". With force, it is removed whatever
-										// it points to.
-										if (!force)
+										// ProgID is "QuavoLix", each user's checked on its own.
+										// With force, it is removed whatever it points to.
+										bool remove = force;
+										if (!remove)
 										{
 											using (RegistryKey hCU_ext_uc = hCU_ext.OpenSubKey("UserChoice"))
 											{
 												string progid = Convert.ToString(hCU_ext_uc.GetValue("Progid"));
 												// Convert.ToString turns a missing Progid into an
 												// empty string, so Equals is not called on null.
-												force = progid.Equals("QuavoLix", StringComparison.InvariantCultureIgnoreCase);
+												remove = progid.Equals("QuavoLix", StringComparison.InvariantCultureIgnoreCase);
 											}
 										}
 
-										if (force)
+										if (remove)
 											hCU_ext.DeleteSubKeyTree("UserChoice");
 									}
 									hCU_ext.Close();
@@ -339,9 +340,10 @@ namespace QuavoLix.ContextMenu
 			{
 				rk = Registry.ClassesRoot;
 				// Unregister context menu handlers
-				rk.DeleteSubKey(@"Folder\shellex\ContextMenuHandlers\0QuavoLix");
-				rk.DeleteSubKey(@"Directory\shellex\ContextMenuHandlers\0QuavoLix");
-				rk.DeleteSubKey(@"*\shellex\ContextMenuHandlers\0QuavoLix");
+				// A key already missing does not stop the others from being removed.
+				rk.DeleteSubKey(@"Folder\shellex\ContextMenuHandlers\0QuavoLix", false);
+				rk.DeleteSubKey(@"Directory\shellex\ContextMenuHandlers\0QuavoLix", false);
+				rk.DeleteSubKey(@"*\shellex\ContextMenuHandlers\0QuavoLix", false);
 			}
 			catch
 			{ }
