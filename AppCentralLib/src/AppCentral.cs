@@ -49,7 +49,6 @@ namespace AppCentralLib
 				ret.Class = "No Class";
 				ret.Method = "No Method";
 
-				int count = step;
 				System.Diagnostics.StackTrace stackTrace = null;
 				MethodBase source = null;
 				try
@@ -853,12 +852,9 @@ namespace AppCentralLib
 			if (!async)
 				action ();
 			else {
-				ThreadStart user_action = new ThreadStart (action);
 				// Runs the action on a background STA thread, which does not keep the process
 				// alive on exit.
-				var t = new Thread (delegate() {
-					user_action.Invoke ();		
-				});
+				var t = new Thread (action);
 				t.IsBackground = true;
 				t.SetApartmentState (ApartmentState.STA);
 				t.Start ();

@@ -6,7 +6,7 @@ namespace AppCentralLib.Config
 {
 	internal class SettingsDict
 	{
-		private IDictionary<string, string> SettingsDictf = new Dictionary<string, string>();
+		private IDictionary<string, string> _Values = new Dictionary<string, string>();
 
 		internal SettingsDict() //this class is not meant to be used outside of the assenbly
 		{
@@ -16,19 +16,19 @@ namespace AppCentralLib.Config
 		internal void Load(IDictionary<string, object> json)
 		{
 			foreach (var key in json.Keys)
-				SettingsDictf [key] = TypeDescriptor.GetConverter (json [key]).ConvertToInvariantString (json [key]);
+				_Values [key] = TypeDescriptor.GetConverter (json [key]).ConvertToInvariantString (json [key]);
 		}
 
 		internal string ToJSON()
 		{
-			return (new JSONCreator (SettingsDictf)).ToString ();
+			return (new JSONCreator (_Values)).ToString ();
 		}
 
 		internal void Set(string key, object value)
 		{
 			var value_to_set = TypeDescriptor.GetConverter (value).ConvertToInvariantString (value);
 			Log.Append ("Set {0} -> {1}", key, value_to_set);
-			SettingsDictf[key] = value_to_set;
+			_Values[key] = value_to_set;
 		}
 			
 		internal string Get(string key)
@@ -38,7 +38,7 @@ namespace AppCentralLib.Config
 			{
 				// A missing key throws KeyNotFoundException, which the catch turns into an empty
 				// string.
-				value = SettingsDictf[key];
+				value = _Values[key];
 			}
 			catch
 			{
