@@ -657,13 +657,13 @@ namespace QuavoLix.Classes.FileClassifications
             }
         }
 
-        internal static ClassificatorType VideoMatrioska
+        internal static ClassificatorType VideoMatroska
         {
             get
             {
                 // Shares its first compare with WebM. The byte search within 0x1000 bytes is the
                 // only extra check, so every file that fits this type also fits WebM.
-                var ct = new ClassificatorType("VideoMatrioska", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None)
+                var ct = new ClassificatorType("VideoMatroska", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None)
                 {Actions = {ClassificatorCompareAction.FromHexString("1A45DFA3"), new ClassificatorByteSearchAction("4282886D6174726F736B61", 0x1000)}};
                 return ct;
             }
@@ -804,7 +804,7 @@ namespace QuavoLix.Classes.FileClassifications
             get
             {
                 // A four-byte check only. Any file with this header fits here, including those
-                // that VideoMatrioska also accepts.
+                // that VideoMatroska also accepts.
                 var ct = new ClassificatorType("WebM", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.None) {Actions = {ClassificatorCompareAction.FromHexString("1A45DFA3")}};
                 return ct;
             }
@@ -882,11 +882,11 @@ namespace QuavoLix.Classes.FileClassifications
             }
         }
 
-        internal static ClassificatorType WavePack
+        internal static ClassificatorType WavPack
         {
             get
             {
-                var ct = new ClassificatorType("WavePack", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.Store) { Actions = { ClassificatorCompareAction.FromAsciiString("wvpk") } };
+                var ct = new ClassificatorType("WavPack", ClassificatorGroup.AudioVideo, UzCompressorValues.UzCompressionMethod.Store) { Actions = { ClassificatorCompareAction.FromAsciiString("wvpk") } };
                 return ct;
             }
         }
@@ -1205,11 +1205,11 @@ namespace QuavoLix.Classes.FileClassifications
             }
         }
 
-        internal static ClassificatorType PainShopProImages
+        internal static ClassificatorType PaintShopProImages
         {
             get
             {
-                var ct = new ClassificatorType("PainShopProImages", ClassificatorGroup.Images, UzCompressorValues.UzCompressionMethod.None)
+                var ct = new ClassificatorType("PaintShopProImages", ClassificatorGroup.Images, UzCompressorValues.UzCompressionMethod.None)
                 {
                     Actions =
                     {
