@@ -49,10 +49,10 @@ namespace QuavoLix.Classes.FileClassifications {
 
                     // The compare action sits first, or second when a seek action precedes it; a
                     // seek to offset 0 is treated as no seek, so index 0 is read.
-                    ClassificatorCompareAction caa = fileType.Actions[(offset == 0) ? 0 : 1] as ClassificatorCompareAction;
+                    ClassificatorCompareAction compare = fileType.Actions[(offset == 0) ? 0 : 1] as ClassificatorCompareAction;
 
-                    if (caa != null) {
-                        byte[] firstBytes = caa.GetFirstBytes().ToArray();
+                    if (compare != null) {
+                        byte[] firstBytes = compare.GetFirstBytes().ToArray();
 
                         // Each possible leading byte of the compare action gets its own root, so
                         // one type can sit under several roots at the same offset.
@@ -77,18 +77,16 @@ namespace QuavoLix.Classes.FileClassifications {
                 }
 
                 foreach (ClassificatorRoot root in roots.Values) {
-                    ClassificatorRoot r = (ClassificatorRoot)root;
-
-                    if (!_Trees.ContainsKey(r.Offset))
-                        _Trees.Add(r.Offset, new System.Collections.Generic.List<ClassificatorRoot>());
+                    if (!_Trees.ContainsKey(root.Offset))
+                        _Trees.Add(root.Offset, new System.Collections.Generic.List<ClassificatorRoot>());
                     
 
                     // Roots are kept sorted by the comparer so lookups can binary search; a root
                     // equal to one already present is not inserted again.
-                    int index = _Trees[r.Offset].BinarySearch(r, _RootComparer);
+                    int index = _Trees[root.Offset].BinarySearch(root, _RootComparer);
                     
                     if (index < 0)
-                        _Trees[r.Offset].Insert(~index, r);
+                        _Trees[root.Offset].Insert(~index, root);
 
                 }
             } catch {
@@ -119,21 +117,21 @@ namespace QuavoLix.Classes.FileClassifications {
 
                     // Dictionary key order is not guaranteed to follow offset, so which offset is
                     // tried first depends on insertion order of the roots.
-                    foreach (long var in _Trees.Keys) { //nemusi nutne byt serazeny podle offsetu
-                        sourceStream.Seek(var, System.IO.SeekOrigin.Begin);
+                    foreach (long offset in _Trees.Keys) { //nemusi nutne byt serazeny podle offsetu
+                        sourceStream.Seek(offset, System.IO.SeekOrigin.Begin);
                                 
                         // A read past the end means this offset cannot match; the keys are not
                         // sorted, so a later one may still be inside the file.
                         if ((inByte = sourceStream.ReadByte()) < 0)
                             continue;
 
-                        ClassificatorRoot root = new ClassificatorRoot((byte)inByte, var);
-                        int index = _Trees[var].BinarySearch(root, _RootComparer);
+                        ClassificatorRoot root = new ClassificatorRoot((byte)inByte, offset);
+                        int index = _Trees[offset].BinarySearch(root, _RootComparer);
 
                         if (index < 0)
                             continue;
 
-                        root = _Trees[var][index];
+                        root = _Trees[offset][index];
 
                         foreach (ClassificatorType fileType in root.Types) {
                             // Every action sequence expects the stream at the start, because a

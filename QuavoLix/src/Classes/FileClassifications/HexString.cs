@@ -13,13 +13,13 @@ namespace QuavoLix.Classes.FileClassifications
             if (hex.Length % 2 == 1)
                 throw new Exception("The binary key cannot have an odd number of digits");
 
-            string hex2 = hex.ToUpperInvariant();
+            string upperHex = hex.ToUpperInvariant();
 
-            byte[] arr = new byte[hex2.Length >> 1];
+            byte[] arr = new byte[upperHex.Length >> 1];
 
-            for (int i = 0; i < hex2.Length; i += 2)
+            for (int i = 0; i < upperHex.Length; i += 2)
             {
-                arr[i / 2] = Convert.ToByte(hex2.Substring(i, 2), 16);
+                arr[i / 2] = Convert.ToByte(upperHex.Substring(i, 2), 16);
             }
 
             return arr;

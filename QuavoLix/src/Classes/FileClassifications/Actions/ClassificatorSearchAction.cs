@@ -150,11 +150,8 @@ namespace QuavoLix.Classes.FileClassifications.Actions
                 {
                     List<byte[]> removeBytes = new List<byte[]>();
                     
-                    byte[] testBytes = null;
-                    foreach (byte[] searchBytes2 in searchBytes)
+                    foreach (byte[] testBytes in searchBytes)
                     {
-                        testBytes = searchBytes2;
-                       
                         // A signature that no longer fits before the buffer end will not fit at
                         // any later position either, so it is dropped from the search.
                         if (bytesPos + testBytes.Length > allBytes.Length)
@@ -175,10 +172,7 @@ namespace QuavoLix.Classes.FileClassifications.Actions
                     if (removeBytes.Count > 0)
                     {
                         foreach (byte[] removeByte in removeBytes)
-                        {
-                            testBytes = removeByte;
-                            searchBytes.Remove(testBytes);
-                        }
+                            searchBytes.Remove(removeByte);
                     }                 
                 }             
             }
