@@ -14,7 +14,7 @@ namespace QuavoLix.Classes
     /// </summary>
     internal static class FileUtils
     {
-        #region "FxFields"
+        #region "Fields"
 
         private static UzFileInfo _DirectoryInfo;
         private static UzFileInfo _DefaultFileInfo;
@@ -67,20 +67,20 @@ namespace QuavoLix.Classes
             {
                 // The icons and description for "uz" become the defaults returned for any
                 // extension the shell cannot resolve.
-                var onssmallIcon = FileInfoAPI.GetFileIcon("uz", false, false);
-                var onslargeIcon = FileInfoAPI.GetFileIcon("uz", true, false);
-                var onssmallSelected = FileInfoAPI.GetFileIcon("uz", false, true);
-                var onslargeSelected = FileInfoAPI.GetFileIcon("uz", true, true);
-                var onstypeDescr = FileInfoAPI.GetFileTypeDescription("uz");
+                var smallIcon = FileInfoAPI.GetFileIcon("uz", false, false);
+                var largeIcon = FileInfoAPI.GetFileIcon("uz", true, false);
+                var smallSelected = FileInfoAPI.GetFileIcon("uz", false, true);
+                var largeSelected = FileInfoAPI.GetFileIcon("uz", true, true);
+                var typeDescr = FileInfoAPI.GetFileTypeDescription("uz");
 
                 _DefaultFileInfo =
                      new UzFileInfo
                          {
-                             Icon = onssmallIcon ?? Resources.file,
-                             LargeIcon = onslargeIcon ?? Resources.file,
-                             SelectedIcon = onssmallSelected ?? Resources.file,
-                             LargeSelectedIcon = onslargeSelected ?? Resources.file,
-                             TypeDescription = onstypeDescr ?? Languages.Language.Get(Languages.LangKeys.COMMON_UNKNOWN_FILE)
+                             Icon = smallIcon ?? Resources.file,
+                             LargeIcon = largeIcon ?? Resources.file,
+                             SelectedIcon = smallSelected ?? Resources.file,
+                             LargeSelectedIcon = largeSelected ?? Resources.file,
+                             TypeDescription = typeDescr ?? Languages.Language.Get(Languages.LangKeys.COMMON_UNKNOWN_FILE)
                          };
             }
             catch
@@ -99,7 +99,7 @@ namespace QuavoLix.Classes
 
 
 
-        #region "FindAccocFormatdNames"
+        #region "Type descriptions and icons"
 
         /// <summary>
         /// Determina il tipo del file. Prefissare l'estensione con il punto.
