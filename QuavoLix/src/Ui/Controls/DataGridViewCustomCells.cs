@@ -24,8 +24,8 @@ namespace QuavoLix.Ui.Controls {
         /// Adds 20 pixels to the base width so the 16-pixel icon plus its 2-pixel left offset fits.
         /// </summary>
         protected override Size GetPreferredSize(Graphics graphics, DataGridViewCellStyle cellStyle, int rowIndex, Size constraintSize) {
-            Size width = base.GetPreferredSize(graphics, cellStyle, rowIndex, constraintSize);
-            return new Size(width.Width + 20, width.Height);
+            Size size = base.GetPreferredSize(graphics, cellStyle, rowIndex, constraintSize);
+            return new Size(size.Width + 20, size.Height);
         }
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts) {
             // The background is always cleared to white, so a false or unconvertible value leaves
@@ -92,8 +92,8 @@ namespace QuavoLix.Ui.Controls {
         /// Makes room for the 16-pixel icon plus 4 pixels of padding ahead of the text.
         /// </summary>
         protected override Size GetPreferredSize(Graphics graphics, DataGridViewCellStyle cellStyle, int rowIndex, Size constraintSize) {
-            Size width = base.GetPreferredSize(graphics, cellStyle, rowIndex, constraintSize);
-            return new Size(width.Width + IconSize.Width + 4, width.Height);
+            Size size = base.GetPreferredSize(graphics, cellStyle, rowIndex, constraintSize);
+            return new Size(size.Width + IconSize.Width + 4, size.Height);
         }
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts) {
             // The base paint runs first and is then covered in white, unless this cell is being

@@ -33,25 +33,22 @@ namespace QuavoLix.Ui.Controls
             get { return _Wait; }
             set
             {
-                MainWindow.SyncDelegate syncDelegate = null;
-
                 _Wait = value;
                 if (value)
                 {
-                    if (syncDelegate == null)
-                        syncDelegate = delegate ()
+                    MainWindow.SyncDelegate syncDelegate = delegate ()
+                    {
+                        // A minimized or collapsed grid has zero width or height, and a Bitmap
+                        // cannot be built at that size; then no snapshot is taken and OnPaint
+                        // falls back to normal painting. The snapshot is kept only once drawn, so
+                        // the grid paints itself normally into it.
+                        if (this.Width > 0 && this.Height > 0)
                         {
-                            // A minimized or collapsed grid has zero width or height, and a Bitmap
-                            // cannot be built at that size; then no snapshot is taken and OnPaint
-                            // falls back to normal painting. The snapshot is kept only once drawn, so
-                            // the grid paints itself normally into it.
-                            if (this.Width > 0 && this.Height > 0)
-                            {
-                                Bitmap shot = new Bitmap(this.Width, this.Height);
-                                DrawControlToBitmap(this, shot, new Rectangle(0, 0, this.Width, this.Height));
-                                _Shot = shot;
-                            }
-                        };
+                            Bitmap shot = new Bitmap(this.Width, this.Height);
+                            DrawControlToBitmap(this, shot, new Rectangle(0, 0, this.Width, this.Height));
+                            _Shot = shot;
+                        }
+                    };
 
                     // The snapshot is taken through MainWindow so the capture runs where the grid
                     // can be drawn, since Wait may be set while work is running.
@@ -143,7 +140,7 @@ namespace QuavoLix.Ui.Controls
             // where the press was recorded, so small jitter on a click does not start one.
             if ((e.Button == System.Windows.Forms.MouseButtons.Left) && !_Dragging && !_DragStartPoint.IsEmpty && (Math.Abs(_DragStartPoint.X - Cursor.Position.X) > 5 || Math.Abs(_DragStartPoint.Y - Cursor.Position.Y) > 5))
             {
-                { Dragging = true; if (DragStart != null) { { try { DragStart(this, EventArgs.Empty); } catch (NullReferenceException) { } } } }
+                Dragging = true; if (DragStart != null) { try { DragStart(this, EventArgs.Empty); } catch (NullReferenceException) { } }
             }
             else
             {
