@@ -43,7 +43,7 @@ namespace QuavoLix.Classes
             if (LongPath.File.Exists(file))
             {
                 OperationFormat format = OperationFormat.Other;
-                String f = file.Clone() as String;
+                String f = file;
                 String ext = LongPath.Path.GetExtension(f, true);
                 String lastExt = null;
                 String testExt;

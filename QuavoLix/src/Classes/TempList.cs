@@ -58,7 +58,7 @@ namespace QuavoLix.Classes
                                     var i = 0;
                                     while (!LongPath.Directory.Delete(temp as string) && i++ < 5)
                                         Thread.Sleep(1000);
-                                }), ApartmentState.MTA, 0, kvp.Key.Clone() as string);
+                                }), ApartmentState.MTA, 0, kvp.Key);
                         else
                             SafeFile.Delete(kvp.Key, false, 5);
                     }

@@ -316,13 +316,13 @@ namespace QuavoLix.Classes {
             get { return _Tree.GetEnumerator().Current.Value; }
         }
         public void Dispose() {
-            ((IEnumerator<KeyValuePair<string, UzTreeNode>>)_Tree.GetEnumerator()).Dispose();
+            _Tree.GetEnumerator().Dispose();
         }
         object System.Collections.IEnumerator.Current {
             get { return this.Current; }
         }
         public bool MoveNext() {
-            return ((IEnumerator<KeyValuePair<string, UzTreeNode>>)_Tree.GetEnumerator()).MoveNext();
+            return _Tree.GetEnumerator().MoveNext();
         }
         public void Reset() {
         }
