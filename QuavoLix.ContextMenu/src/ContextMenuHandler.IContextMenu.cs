@@ -91,11 +91,11 @@ namespace QuavoLix.ContextMenu
 
 						DllImports.InsertSeparator(subMenu, idSubMenu++);
 
-						DllImports.InsertItemString(subMenu, idSubMenu++, idCmdFirst + idCmd, Language.Get(LanguageKeys.EXRTACT), menuIcon);
+						DllImports.InsertItemString(subMenu, idSubMenu++, idCmdFirst + idCmd, Language.Get(LanguageKeys.EXTRACT), menuIcon);
 						IndexOperations[idCmd] = Operations.Extract;
 						idCmd++;
 
-						DllImports.InsertItemString(subMenu, idSubMenu++, idCmdFirst + idCmd, Language.Get(LanguageKeys.EXRTACT_HERE), menuIcon);
+						DllImports.InsertItemString(subMenu, idSubMenu++, idCmdFirst + idCmd, Language.Get(LanguageKeys.EXTRACT_HERE), menuIcon);
 						IndexOperations[idCmd] = Operations.ExtractHere;
 						idCmd++;
 												
@@ -111,7 +111,7 @@ namespace QuavoLix.ContextMenu
 						catch
 						{ }
 
-						DllImports.InsertItemString(subMenu, idSubMenu++, idCmdFirst + idCmd, Language.Get(LanguageKeys.EXRTACT_IN, _ExtractInPath + "\\"), menuIcon);
+						DllImports.InsertItemString(subMenu, idSubMenu++, idCmdFirst + idCmd, Language.Get(LanguageKeys.EXTRACT_IN, _ExtractInPath + "\\"), menuIcon);
 						IndexOperations[idCmd] = Operations.ExtractInPath;
 						idCmd++;
 

@@ -58,7 +58,7 @@ namespace QuavoLix.Classes.Core
                 else
                 {
                     // Without even directory-creation rights, extraction is refused outright.
-                    MessageBox.Show(Language.Get(LangKeys.MSG_MSG_DIRECTORY_NO_PERMISSION_EXTRACT_ALL), "QuavoLix", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(Language.Get(LangKeys.MSG_DIRECTORY_NO_PERMISSION_EXTRACT_ALL), "QuavoLix", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
             }

@@ -138,13 +138,13 @@ namespace QuavoLix.Classes.Languages
                 l[LangKeys.MSG_UNABLE_TO_ADD_FILES] = "Cannot add files to this archive";
                 l[LangKeys.MSG_PATH_TOO_LONG] = "Path or filename too long";
                 l[LangKeys.MSG_UNSUPPORTED_METHOD] = "Unsupported compression method";
-                l[LangKeys.MSG_PRYVACY_UNCHECKED] = "You must authorise the use of your personal data";
+                l[LangKeys.MSG_PRIVACY_UNCHECKED] = "You must authorise the use of your personal data";
                 l[LangKeys.MSG_CANT_ADD_ARCHIVE_ITSELF] = "Cannot add the file that represents the ZIP archive itself";
                 // {0} is the file name; a call without an argument throws at format time.
                 l[LangKeys.MSG_FILE_CHANGED] = "The file {0} was changed from an external application";
                 l[LangKeys.MSG_PATH_NOT_VALID] = "Filename contains invalid characters";
                 l[LangKeys.MSG_CRC_ERROR_OR_WRONG_PASSWORD] = "File CRC error or wrong password";
-                l[LangKeys.MSG_MSG_DIRECTORY_NO_PERMISSION_EXTRACT_ALL] = "The current user does not have the privileges required to extract the archive into selected folder";
+                l[LangKeys.MSG_DIRECTORY_NO_PERMISSION_EXTRACT_ALL] = "The current user does not have the privileges required to extract the archive into selected folder";
                 l[LangKeys.MSG_DIRECTORY_NO_PERMISSION_EXTRACT_FILES] = "The current user does not have the privileges required to extract the archive into selected folder, but it's possible to create a subfolder and then extract the archive in it. Do you want to continue?";
                 l[LangKeys.MSG_UNABLE_TO_CREATE_FOLDER] = "Cannot create the subfolder";
                 l[LangKeys.MSG_RENAME_ERROR_NAME_ALREADY_EXISTS] = "An error occurred while renaming the file or folder selected: the inserted name already exists";

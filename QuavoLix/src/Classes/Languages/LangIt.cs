@@ -131,14 +131,14 @@ namespace QuavoLix.Classes.Languages
             strings[LangKeys.MSG_UNABLE_TO_ADD_FILES]           = "Impossibile aggiungere file a questo archivio";
             strings[LangKeys.MSG_PATH_TOO_LONG]                 = "Percorso o nome file troppo lungo";
             strings[LangKeys.MSG_UNSUPPORTED_METHOD]            = "Metodo di compressione non supportato";
-            strings[LangKeys.MSG_PRYVACY_UNCHECKED]             = "E' necessario acconsentire al trattamento dei dati personali";
+            strings[LangKeys.MSG_PRIVACY_UNCHECKED]             = "E' necessario acconsentire al trattamento dei dati personali";
             strings[LangKeys.MSG_CANT_ADD_ARCHIVE_ITSELF]       = "Impossibile aggiungere all'archvio l'archivio stesso";
             // {0} receives the file name, so the placeholder must survive any rewording of the
             // sentence.
             strings[LangKeys.MSG_FILE_CHANGED]                  = "Il file {0} è stato rinominato o eliminato da un'applicazione esterna";
             strings[LangKeys.MSG_PATH_NOT_VALID]                = "Il file contiene caratteri non validi";
             strings[LangKeys.MSG_CRC_ERROR_OR_WRONG_PASSWORD]   = "File corrotto o password errata";
-            strings[LangKeys.MSG_MSG_DIRECTORY_NO_PERMISSION_EXTRACT_ALL]   = "L'utente corrente non dispone dei privilegi necessari per estrarre l'archivio nella cartella selezionata";
+            strings[LangKeys.MSG_DIRECTORY_NO_PERMISSION_EXTRACT_ALL]   = "L'utente corrente non dispone dei privilegi necessari per estrarre l'archivio nella cartella selezionata";
             strings[LangKeys.MSG_DIRECTORY_NO_PERMISSION_EXTRACT_FILES]     = "L'utente corrente non dispone dei privilegi necessari per estrarre l'archivio nella cartella selezionata, ma è possibile creare una sottocartella ed estrarre l'archivio al suo interno. Vuoi procedere?";
             strings[LangKeys.MSG_UNABLE_TO_CREATE_FOLDER]       = "Non è stato possibile creare la sottocartella";
             strings[LangKeys.MSG_RENAME_ERROR_NAME_ALREADY_EXISTS]  = "Impossibile rinominare: nome già esistente";

@@ -12,12 +12,12 @@ namespace QuavoLix.Classes.FileClassifications.Actions
     /// </summary>
     internal abstract class ClassificatorSearchAction : IClassificatorAction
     {
-        protected long _MaxSearchLenght = 0;
+        protected long _MaxSearchLength = 0;
 
 
         internal ClassificatorSearchAction(long maxSearchLength)
         {
-            _MaxSearchLenght = maxSearchLength;
+            _MaxSearchLength = maxSearchLength;
         }
 
         
@@ -83,12 +83,12 @@ namespace QuavoLix.Classes.FileClassifications.Actions
         {
             try
             {
-                if (_MaxSearchLenght == 0)
+                if (_MaxSearchLength == 0)
                     return false;
 
                 // Only the bytes read are searched, so a file shorter than the search length
                 // is not matched against zero padding.
-                byte[] allBytes = new byte[_MaxSearchLenght];
+                byte[] allBytes = new byte[_MaxSearchLength];
                 int count = stream.Read(allBytes, 0, allBytes.Length);
                 if (count == 0)
                     return false;
@@ -116,7 +116,7 @@ namespace QuavoLix.Classes.FileClassifications.Actions
         internal ClassificatorByteSearchAction(string hexTestString, long maxSearchLength) : base(maxSearchLength)
         {
             _Bytes = new List<byte[]>() { HexString.ToByteArray(hexTestString) };
-            _MaxSearchLenght = maxSearchLength;
+            _MaxSearchLength = maxSearchLength;
         }
 
         internal ClassificatorByteSearchAction(IEnumerable<string> hexTestStrings, long maxSearchLength) : base(maxSearchLength)
@@ -135,10 +135,10 @@ namespace QuavoLix.Classes.FileClassifications.Actions
         {          
             try
             {
-                if (_MaxSearchLenght == 0)
+                if (_MaxSearchLength == 0)
                     return false;
 
-                byte[] allBytes = new byte[_MaxSearchLenght];
+                byte[] allBytes = new byte[_MaxSearchLength];
                 int count = stream.Read(allBytes, 0, allBytes.Length);
                 if (count == 0)
                     return false;
