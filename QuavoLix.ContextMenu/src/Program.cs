@@ -86,12 +86,10 @@ namespace QuavoLix.ContextMenu
 		/// </summary>
 		static void DeleteUserChoice(string ext, bool force=false)
 		{
-			string profileKey;
 			// Each loaded user hive is checked, because a per-user UserChoice overrides the HKCR
 			// association.
-			foreach (string keyName in Registry.Users.GetSubKeyNames())
+			foreach (string profileKey in Registry.Users.GetSubKeyNames())
 			{
-				profileKey = keyName;
 				using (RegistryKey hCU = Registry.Users.OpenSubKey(profileKey + @"\Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\", true))
 				{
 					if (hCU != null)
